@@ -1,0 +1,162 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// One bonus on a gear, active from levelAvailable onward. It holds an attack effect, a resistance
+/// or a plain integer modifier, decided by the attribute id.
+/// </summary>
+public class GearBonus 
+{
+    public AttributeType attributeType;
+	public int modifier;
+	public EffectStat attackEffect;
+	public EffectStat resistance;
+	public int levelAvailable = 1;
+
+    public GearBonus(string typeName, string valueString, int levelAvailable)
+	{
+		this.levelAvailable = levelAvailable;
+
+        attributeType = GameDataManager.Instance.GetAttributeType(typeName);
+        // An unknown type name leaves every bonus field unset and logs nothing.
+        if(attributeType != null)
+        {
+			if(attributeType.id == "effect") {
+				// Effect values are written as two parts joined by '-'; any other count of parts
+				// leaves the effect null.
+				string[] effect = valueString.Split('-');
+				if(effect.Length == 2) 
+				{
+					attackEffect = new EffectStat(effect[0], effect[1]);
+				}
+				else
+				{
+					Debug.LogError("attack effect in bad format!: " + valueString);
+				}
+			}else if(attributeType.id == "resistance") {
+				string[] effect = valueString.Split('-');
+				if(effect.Length == 2) 
+				{
+					resistance = new EffectStat(effect[0], effect[1]);
+				}
+				else
+				{
+					Debug.LogError("resistance effect in bad format!: " + valueString);
+				}
+			}
+			else 
+			{
+				// On failure TryParse sets modifier to 0, so the bonus adds nothing.
+				if(!int.TryParse(valueString, out modifier))
+				{
+					Debug.LogError("Failed to parse int: " + valueString);
+				}
+			}
+        }
+	}
+
+	public int GetModifierForLevel(int gearLevel)
+	{
+		int returnValue = 0;
+		// Only plain modifier bonuses have a value here; effect bonuses return 0.
+		if(resistance == null && attackEffect == null)
+		{
+			if(IsBonusAvailable(gearLevel))
+			{
+				returnValue = modifier;
+			}
+		} else {
+			Debug.LogError("you shouldn't be here");
+		}
+		return returnValue;
+	}
+
+	public int GetEffectForLevel(int gearLevel)
+	{
+		int returnValue = 0;
+		// Requires an attack effect. A plain modifier bonus has a null attackEffect and will throw
+		// here once it is available.
+		if(this.resistance == null) 
+		{
+			if(IsBonusAvailable(gearLevel))
+			{
+				returnValue = attackEffect.GetValue();
+			}
+		} else {
+			Debug.LogError("you shouldn't be here");
+		}
+		return returnValue;
+	}
+
+	public int GetResistanceForLevel(int gearLevel)
+	{
+		int returnValue = 0;
+		// Requires a resistance; a plain modifier bonus has a null one and will throw once
+		// available.
+		if(this.attackEffect == null) 
+		{
+			if(IsBonusAvailable(gearLevel))
+			{
+				returnValue = resistance.GetValue();
+			}
+		} else {
+			Debug.LogError("you shouldn't be here");
+		}
+		return returnValue;
+	}
+
+	/// <summary>
+	/// When the next level is higher, the green part shows the gain. Values are read without a
+	/// level, so the gain always shows as 0.
+	/// </summary>
+	public string GetBonusStringForLevel(int gearLevel, int nextGearLevel)
+	{
+		if(resistance != null)
+		{
+			int value = resistance.GetValue();
+			if(nextGearLevel > gearLevel) 
+			{
+				return string.Format("{0}<color=green> + {1} %</color>", value, resistance.GetValue() - value);
+			}
+			return string.Format("+{0}%", value);
+		}
+		if(this.attackEffect != null)
+		{
+			int value = attackEffect.GetValue();
+			if(nextGearLevel > gearLevel)
+			{
+				return string.Format("{0}<color=green> + {1} %</color>", value, attackEffect.GetValue() - value);
+			}
+			return string.Format("+{0}%", value);
+		}
+
+		int tmp = this.modifier; 
+		if(nextGearLevel > gearLevel)
+		{
+			return string.Format("{0}<color=green> + {1}</color>", tmp, this.modifier - tmp);
+		}
+		return string.Format("+{0}", tmp);
+	}
+
+	public Texture GetIcon()
+	{
+		if(resistance != null)
+		{
+			return resistance.effect.GetIcon();
+		}
+		if(this.attackEffect != null)
+		{
+			return attackEffect.effect.GetIcon();
+		}
+		
+		return attributeType.GetIcon();
+	}
+
+	/// <summary>
+	/// Inclusive: with levelAvailable 3, levels 3 and above have the bonus.
+	/// </summary>
+	public bool IsBonusAvailable(int gearLevel)
+	{
+		return gearLevel >= this.levelAvailable;
+	}
+}
