@@ -309,12 +309,16 @@ public class TouchTracker : MonoBehaviour
     // Work on managing touches at the latest stage possible per frame
     void LateUpdate()
     {
-        if (Input.touchCount > 0)
+        if (Input.touchCount > 0 || !disableMouse)
         {
-            // Cameras are resolved again in every frame that has touches, so cameras enabled or
-            // reordered since then are included.
+            // Cameras are resolved again in every frame that has touches or funnels the mouse, so
+            // cameras enabled or reordered since then are included.
             ResolveCameras();
             ManageTouches();
+            if (!disableMouse)
+            {
+                ManageMouse();
+            }
         }
     }
 

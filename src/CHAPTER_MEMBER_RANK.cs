@@ -1,0 +1,6 @@
+/// <summary>
+/// A player's rank in a chapter.
+/// </summary>
+public enum CHAPTER_MEMBER_RANK {
+	NONE
+}
