@@ -16,7 +16,7 @@ namespace Host
 	{
 		public static void Print(GameObject go, string indent = "")
 		{
-			Console.WriteLine(indent + go.name);
+			Console.WriteLine(indent + go.name + " @" + go.transform.position);
 			foreach (Component c in go.GetComponents<Component>())
 			{
 				if (c is Transform)
@@ -73,6 +73,11 @@ namespace Host
 
 		public static string Format(object value, int depth = 0)
 		{
+			if (value is Material)
+			{
+				var material = (Material)value;
+				return "Material(" + material.color + ", " + Format(material.mainTexture) + ")";
+			}
 			if (value is UnityEngine.Object)
 			{
 				return (UnityEngine.Object)value == null ? "null" : ((UnityEngine.Object)value).name;

@@ -1,0 +1,10 @@
+using System;
+
+/// <summary>
+/// An attack on the player's base, as the activity log keeps it.
+/// </summary>
+public class ActivityLogEntry {
+	public DateTime time;
+	public string attackerName;
+	public bool baseDestroyed;
+}

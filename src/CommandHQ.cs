@@ -1,0 +1,5 @@
+/// <summary>
+/// The base's headquarters.
+/// </summary>
+public class CommandHQ : BaseBuilding {
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Something the player can tap to select.
+/// </summary>
+public interface ISelectable {
+	void Selected();
+	void Deselect();
+}

@@ -1,0 +1,48 @@
+using System;
+
+/// <summary>
+/// A square on the integer map grid.
+/// </summary>
+public struct IntVector2 {
+	public int x;
+	public int y;
+
+	public IntVector2(int x, int y) {
+		this.x = x;
+		this.y = y;
+	}
+
+	public static IntVector2 zero { get { return new IntVector2(0, 0); } }
+
+	public static IntVector2 one { get { return new IntVector2(1, 1); } }
+
+	public int SqrMagnitude { get { return x * x + y * y; } }
+
+	public static IntVector2 operator +(IntVector2 a, IntVector2 b) {
+		return new IntVector2(a.x + b.x, a.y + b.y);
+	}
+
+	public static IntVector2 operator -(IntVector2 a, IntVector2 b) {
+		return new IntVector2(a.x - b.x, a.y - b.y);
+	}
+
+	public static bool operator ==(IntVector2 a, IntVector2 b) {
+		return a.x == b.x && a.y == b.y;
+	}
+
+	public static bool operator !=(IntVector2 a, IntVector2 b) {
+		return !(a == b);
+	}
+
+	public override bool Equals(object obj) {
+		return obj is IntVector2 && this == (IntVector2)obj;
+	}
+
+	public override int GetHashCode() {
+		return x * 397 ^ y;
+	}
+
+	public override string ToString() {
+		return "(" + x + ", " + y + ")";
+	}
+}

@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The map: where units of each size can walk, from the environment's path data, and the footprints of
+/// the buildings on it.
+/// </summary>
+public class Map : MonoBehaviour {
+	public enum WorkableBuildingType {
+		CONSTRUCTING_ONLY
+	}
+
+	/// <summary>
+	/// How many squares away FindClosestValidBuildingLocation looks.
+	/// </summary>
+	const int SEARCH_RANGE = 6;
+
+	public static Map Instance { get; private set; }
+
+	readonly Dictionary<int, PathSizeInfo> pathInfos = new Dictionary<int, PathSizeInfo>();
+	readonly Dictionary<Building, IntRect2> footprints = new Dictionary<Building, IntRect2>();
+
+	void Awake() {
+		Instance = this;
+	}
+
+	public void LoadEnvironment(SavedPathData pathData) {
+		pathInfos.Clear();
+		foreach (PathSizeSaveData data in pathData.pathData) {
+			pathInfos[data.size] = PathSizeInfo.Load(data);
+		}
+	}
+
+	/// <summary>
+	/// Null until an environment with paths for that size is loaded.
+	/// </summary>
+	public PathSizeInfo GetPathInfo(int size) {
+		PathSizeInfo info;
+		return pathInfos.TryGetValue(size, out info) ? info : null;
+	}
+
+	public bool IsInWalkablePolygon(IntVector2 pos, PathSizeInfo psi) {
+		return psi != null && pos.x >= 0 && pos.y >= 0 && pos.x < PathSizeInfo.WIDTH && pos.y < PathSizeInfo.HEIGHT && psi.walkableAreasByPosition[pos.x, pos.y] >= 0;
+	}
+
+	public void SetFootprint(Building building, IntRect2 rectangle) {
+		footprints[building] = rectangle;
+	}
+
+	public void RemoveFootprint(Building building) {
+		footprints.Remove(building);
+	}
+
+	public List<Building> GetListOfWorkableBuildings(WorkableBuildingType type) {
+		return footprints.Keys.Where(b => b != null && b.State.actionType == BuildingActionType.Constructing).ToList();
+	}
+
+	/// <summary>
+	/// True when every square of the footprint at pos is walkable and no other building stands on it.
+	/// </summary>
+	public bool CanBuildingFit(IntVector2 pos, BuildingData data, BaseBuilding buildingToIgnore) {
+		var rectangle = new IntRect2(pos, new IntVector2(data.length, data.width));
+		PathSizeInfo walkable = GetPathInfo(1);
+		for (int i = 0; i < data.length; i++) {
+			for (int j = 0; j < data.width; j++) {
+				if (!IsInWalkablePolygon(pos + new IntVector2(i, j), walkable)) {
+					return false;
+				}
+			}
+		}
+		return !footprints.Any(f => f.Key != null && f.Key != buildingToIgnore && f.Value.IsOverlapping(rectangle));
+	}
+
+	/// <summary>
+	/// The nearest position within SEARCH_RANGE where the building fits, or pos itself when there is none.
+	/// </summary>
+	public IntVector2 FindClosestValidBuildingLocation(IntVector2 pos, BuildingData data) {
+		for (int range = 0; range <= SEARCH_RANGE; range++) {
+			IntVector2 best = pos;
+			int bestDistance = int.MaxValue;
+			for (int dx = -range; dx <= range; dx++) {
+				for (int dy = -range; dy <= range; dy++) {
+					var offset = new IntVector2(dx, dy);
+					if (System.Math.Max(System.Math.Abs(dx), System.Math.Abs(dy)) == range && offset.SqrMagnitude < bestDistance && CanBuildingFit(pos + offset, data, null)) {
+						best = pos + offset;
+						bestDistance = offset.SqrMagnitude;
+					}
+				}
+			}
+			if (bestDistance < int.MaxValue) {
+				return best;
+			}
+		}
+		return pos;
+	}
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// A rally zone, where troops gather.
+/// </summary>
+public class RallyZoneBuildingData : BuildingData {
+}

@@ -1,0 +1,85 @@
+// Stand-in for the game's server: keeps the player's state (from a JSON file) and the zones' placements, keeps its own clock, applies each action once and tells the client, and validates promo codes.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+using UnityEngine;
+
+public class GameServer {
+	public const string ZoneFolder = "Assets/Data/ZoneStates";
+
+	readonly PlayerStateData state;
+	readonly Dictionary<string, SavedPlacementData> zones = new Dictionary<string, SavedPlacementData>();
+	readonly Dictionary<string, bool> promoCodesRedeemed;
+	readonly DateTime clockStart;
+	readonly float gameTimeAtStart = Time.time;
+
+	/// <summary>
+	/// Tells the client each action the server applied.
+	/// </summary>
+	public event Action<ServerAction> ActionApplied;
+
+	/// <summary>
+	/// The clock starts at the real time, or at the given one, and advances with the game time that
+	/// frames play.
+	/// </summary>
+	public GameServer(string stateFile, DateTime? clockStart = null) {
+		state = JsonConvert.DeserializeObject<PlayerStateData>(File.ReadAllText(stateFile));
+		this.clockStart = clockStart ?? DateTime.UtcNow;
+		promoCodesRedeemed = new Dictionary<string, bool>();
+		foreach (string code in JsonConvert.DeserializeObject<string[]>(File.ReadAllText("stubs/GameServer/PromoCodes.json"))) {
+			promoCodesRedeemed[code] = false;
+		}
+	}
+
+	public DateTime Now {
+		get { return clockStart.AddSeconds(Time.time - gameTimeAtStart); }
+	}
+
+	public PlayerStateData GetPlayerState() {
+		return Copy(state);
+	}
+
+	public SavedPlacementData GetZoneState(string zoneStateID) {
+		return Copy(Zone(zoneStateID));
+	}
+
+	SavedPlacementData Zone(string zoneStateID) {
+		SavedPlacementData zone;
+		if (!zones.TryGetValue(zoneStateID, out zone)) {
+			zone = JsonConvert.DeserializeObject<SavedPlacementData>(File.ReadAllText(Path.Combine(ZoneFolder, zoneStateID + ".json")));
+			zones[zoneStateID] = zone;
+		}
+		return zone;
+	}
+
+	public void Execute(ServerAction action) {
+		SavedPlacementData placements = action.ZoneStateID == null ? state.config.player_base.buildings : Zone(action.ZoneStateID);
+		if (!action.Apply(state, placements, Now)) {
+			Debug.LogWarning("Server refused " + action.GetType().Name);
+			return;
+		}
+		if (ActionApplied != null) {
+			ActionApplied(action);
+		}
+	}
+
+	/// <summary>
+	/// A code on the server's list that has not been redeemed succeeds, once; any other fails.
+	/// </summary>
+	public void RedeemPromoCode(string code, Action onSuccess, Action<string> onFail) {
+		bool redeemed;
+		if (code == null || !promoCodesRedeemed.TryGetValue(code, out redeemed)) {
+			onFail("Unknown promo code: " + code);
+		} else if (redeemed) {
+			onFail("Promo code already redeemed: " + code);
+		} else {
+			promoCodesRedeemed[code] = true;
+			onSuccess();
+		}
+	}
+
+	static T Copy<T>(T value) {
+		return JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(value));
+	}
+}
