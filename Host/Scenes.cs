@@ -20,6 +20,8 @@ namespace Host
 				Base(null, "PlayerBase");
 				return true;
 			case "resource":
+				Base("resource_01", "ResourceMap");
+				return true;
 			case "battle":
 			case "world":
 			case "audit":

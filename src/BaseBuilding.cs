@@ -20,6 +20,14 @@ public class BaseBuilding : Building, ISelectable {
 		IsSelected = false;
 	}
 
+	/// <summary>
+	/// Confirms the temporary building and starts its construction through the server.
+	/// </summary>
+	public virtual void StartConstruct() {
+		BuildingManager.Instance.ConfirmBuilding(State);
+		ServerInterface.Instance.Execute(new ConstructBuilding(State));
+	}
+
 	public virtual void CancelBuilding() {
 		BuildingManager.Instance.CancelBuilding(this);
 	}

@@ -40,7 +40,7 @@ public class BaseLoader : MonoBehaviour {
 		foreach (RubblePlacement rubble in LastSavedPlacementData.EnumerateRubblePlacements()) {
 			BuildingManager.Instance.CreateDebris(rubble);
 		}
-		Debug.Log("Loaded " + (CurrentSettings.zoneStateID ?? "the player's base") + " on " + CurrentSettings.environmentConfig);
+		Debug.Log("Loaded " + (CurrentSettings.zoneStateID ?? "the player's base") + " on " + CurrentSettings.environmentConfig + ": " + string.Join(", ", LastSavedPlacementData.EnumeratedBuildingStates));
 		if (FinishedLoading != null) {
 			FinishedLoading();
 		}

@@ -27,6 +27,10 @@ public class MoveBuilding : ServerAction {
 		return true;
 	}
 
+	public override string ToString() {
+		return "MoveBuilding " + guid + " to " + position + (zoneStateID == null ? "" : " in " + zoneStateID);
+	}
+
 	/// <summary>
 	/// The building on the map follows its saved state.
 	/// </summary>

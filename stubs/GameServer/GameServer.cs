@@ -56,9 +56,10 @@ public class GameServer {
 	public void Execute(ServerAction action) {
 		SavedPlacementData placements = action.ZoneStateID == null ? state.config.player_base.buildings : Zone(action.ZoneStateID);
 		if (!action.Apply(state, placements, Now)) {
-			Debug.LogWarning("Server refused " + action.GetType().Name);
+			Debug.LogWarning("Server refused " + action);
 			return;
 		}
+		Debug.Log("Server applied " + action);
 		if (ActionApplied != null) {
 			ActionApplied(action);
 		}
