@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
 using TALROLOR.UI;
 using UnityEngine;
 
@@ -23,6 +26,8 @@ namespace Host
 				Base("resource_01", "ResourceMap");
 				return true;
 			case "battle":
+				Battle("Assets/Data/Battles/battle_01.json");
+				return true;
 			case "world":
 			case "audit":
 				return true;
@@ -91,6 +96,46 @@ namespace Host
 			Wire(manager, "buildingHighlight", highlight);
 			manager.grid = grid;
 			return manager;
+		}
+
+		/// <summary>
+		/// A battle from its file: the relics each team brought, the map's buildings, and the creatures, each
+		/// with the controller script its definition names, as the game's spawner would make them. The
+		/// ExecutionManager then runs their logic steps.
+		/// </summary>
+		public static GameObject Battle(string file)
+		{
+			Boot();
+			var battle = new GameObject("Battle");
+			battle.AddComponent<Map>();
+			battle.AddComponent<ExecutionManager>();
+			battle.AddComponent<GameManager>();
+			battle.AddComponent<RelicManager>();
+			battle.AddComponent<UserKilledAppManager>();
+			JObject data = JObject.Parse(File.ReadAllText(file));
+			foreach (JToken team in data["relics"])
+			{
+				RelicManager.Instance.SetRelicsInPlay((int)team["team"], team["relics"].ToObject<System.Collections.Generic.List<RelicInfo>>());
+			}
+			foreach (JToken entry in data["buildings"])
+			{
+				BuildingData building = GameDataManager.Instance.buildingTypeData[(string)entry["typeID"]];
+				var position = entry["position"].ToObject<IntVector2>();
+				var made = (Building)BuildingManager.CreateBuildingOnMap(building, position, battle.transform, SceneType.COMBAT, (int)entry["team"]);
+				made.UpdateFromState(new BuildingState(Guid.NewGuid().ToString(), building.id, position, BuildingActionType.Active, DateTime.MinValue, false, 0, false, 0), null);
+			}
+			var units = new GameObject("Units");
+			foreach (JToken entry in data["units"])
+			{
+				var go = new GameObject((string)entry["name"]);
+				go.transform.parent = units.transform;
+				go.transform.position = new Vector3((int)entry["position"]["x"], 0, (int)entry["position"]["y"]);
+				var creature = new Creature((string)entry["type"], (int)entry["level"], (string)entry["legion"], (bool?)entry["hero"] ?? false);
+				var controller = (CreatureController)go.AddComponent(ViewLoader.FindType(creature.Definition.script));
+				controller.SetCreature(creature, (int)entry["team"], "rallyZone-" + entry["slot"], new CreatureCompany { slot = (int)entry["slot"] });
+				controller.DamageReceiver.SetHealth((long)entry["health"], controller.DamageReceiver.MaxHealth);
+			}
+			return battle;
 		}
 
 		/// <summary>

@@ -85,7 +85,7 @@ namespace Host
 				UnityEngine.Object.Instantiate(view).name = view.name;
 				break;
 			case "show":
-				Show.Print(Find(w[1]));
+				Show.Print(Find(w[1]), w.Length > 2 ? w[2] : null);
 				break;
 			default:
 				throw new ArgumentException("Unknown verb: " + w[0] + " (frames, touch, mouse, press, send, set, load, show)");

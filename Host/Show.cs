@@ -10,16 +10,16 @@ namespace Host
 {
 	/// <summary>
 	/// Prints a GameObject's active tree: names, and the public fields and properties of its components,
-	/// which include the texts its text fields show.
+	/// which include the texts its text fields show; with a component type, only components of that type.
 	/// </summary>
 	public static class Show
 	{
-		public static void Print(GameObject go, string indent = "")
+		public static void Print(GameObject go, string only = null, string indent = "")
 		{
 			Console.WriteLine(indent + go.name + " @" + go.transform.position);
 			foreach (Component c in go.GetComponents<Component>())
 			{
-				if (c is Transform)
+				if (c is Transform || (only != null && c.GetType().Name != only))
 				{
 					continue;
 				}
@@ -31,7 +31,7 @@ namespace Host
 			{
 				if (child.gameObject.activeSelf)
 				{
-					Print(child.gameObject, indent + "  ");
+					Print(child.gameObject, only, indent + "  ");
 				}
 			}
 		}

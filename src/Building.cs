@@ -22,6 +22,7 @@ public class Building : BuildingOnMap {
 		BoxCollider box = GetComponent<BoxCollider>() ?? gameObject.AddComponent<BoxCollider>();
 		box.center = new Vector3((ourData.length - 1) / 2f, 0.5f, (ourData.width - 1) / 2f);
 		box.size = new Vector3(ourData.length, 1, ourData.width);
+		Center = state.position + new IntVector2(ourData.length / 2, ourData.width / 2);
 		Map.Instance.SetFootprint(this, Rectangle);
 	}
 

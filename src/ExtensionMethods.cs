@@ -31,4 +31,8 @@ public static class ExtensionMethods {
 	public static string ToStringSafe(this object value) {
 		return value == null ? "null" : value.ToString();
 	}
+
+	public static ShieldSource ShieledSource(this DamageRedirectionInstance? redirect) {
+		return redirect.Value.source;
+	}
 }

@@ -19,6 +19,16 @@ public class GameDataManager {
 	[JsonProperty] List<DefenseBuildingData> defenseBuildings = new List<DefenseBuildingData>();
 	[JsonProperty] List<RallyZoneBuildingData> rallyZones = new List<RallyZoneBuildingData>();
 
+	[JsonProperty] List<CombatUnitData> troops = new List<CombatUnitData>();
+	[JsonProperty] List<HeroData> heroes = new List<HeroData>();
+	[JsonProperty] List<Legion> legions = new List<Legion>();
+	[JsonProperty] List<AbilityAtLevel> abilities = new List<AbilityAtLevel>();
+
+	/// <summary>
+	/// Troop and hero definitions by type, then level.
+	/// </summary>
+	[JsonIgnore] public Dictionary<string, Dictionary<int, CombatUnitData>> TroopLevelMap = new Dictionary<string, Dictionary<int, CombatUnitData>>();
+	[JsonIgnore] public Dictionary<string, Dictionary<int, CombatUnitData>> HeroLevelMap = new Dictionary<string, Dictionary<int, CombatUnitData>>();
 	[JsonIgnore] public Dictionary<string, BuildingData> buildingTypeData = new Dictionary<string, BuildingData>();
 	[JsonIgnore] public Dictionary<string, DebrisData> debrisDataById = new Dictionary<string, DebrisData>();
 
@@ -37,7 +47,32 @@ public class GameDataManager {
 		foreach (DebrisData rubble in data.debris) {
 			data.debrisDataById[rubble.id] = rubble;
 		}
+		foreach (CombatUnitData troop in data.troops) {
+			AddLevel(data.TroopLevelMap, troop);
+		}
+		foreach (HeroData hero in data.heroes) {
+			AddLevel(data.HeroLevelMap, hero);
+		}
 		Instance = data;
+	}
+
+	static void AddLevel(Dictionary<string, Dictionary<int, CombatUnitData>> map, CombatUnitData unit) {
+		if (!map.ContainsKey(unit.type)) {
+			map[unit.type] = new Dictionary<int, CombatUnitData>();
+		}
+		map[unit.type][unit.level] = unit;
+	}
+
+	public Legion GetLegion(string id) {
+		return legions.Find(l => l.id == id);
+	}
+
+	public CombatUnitData GetHeroData(string type, int level) {
+		return HeroLevelMap[type][level];
+	}
+
+	public AbilityAtLevel GetSpecificAbility(AbilityType type, int level) {
+		return abilities.Find(a => a.type == type && a.level == level);
 	}
 
 	public int GetIntegerConstant(string name, int defaultValue) {

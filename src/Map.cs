@@ -20,6 +20,10 @@ public class Map : MonoBehaviour {
 
 	readonly Dictionary<int, PathSizeInfo> pathInfos = new Dictionary<int, PathSizeInfo>();
 	readonly Dictionary<Building, IntRect2> footprints = new Dictionary<Building, IntRect2>();
+	/// <summary>
+	/// Each team's map objects by coarse cell (8 by 8 squares).
+	/// </summary>
+	readonly Dictionary<int, LinkedList<MapObject>[,]> coarseCells = new Dictionary<int, LinkedList<MapObject>[,]>();
 
 	void Awake() {
 		Instance = this;
@@ -50,6 +54,52 @@ public class Map : MonoBehaviour {
 
 	public void RemoveFootprint(Building building) {
 		footprints.Remove(building);
+	}
+
+	public IList<string> LoadedBuildings {
+		get { return footprints.Keys.Where(b => b != null).Select(b => b.State.typeID).ToList(); }
+	}
+
+	public bool IsInMapCoarseBounds(int x, int y) {
+		return x >= 0 && y >= 0 && x < PathSizeInfo.WIDTH / MapHelper.COARSE_SIZE && y < PathSizeInfo.HEIGHT / MapHelper.COARSE_SIZE;
+	}
+
+	/// <summary>
+	/// The team's map objects in a coarse cell.
+	/// </summary>
+	public LinkedList<MapObject> GetMapObjectsByCoarsePosition(IntVector2 cell, int team) {
+		LinkedList<MapObject>[,] cells;
+		if (!coarseCells.TryGetValue(team, out cells)) {
+			cells = new LinkedList<MapObject>[PathSizeInfo.WIDTH / MapHelper.COARSE_SIZE, PathSizeInfo.HEIGHT / MapHelper.COARSE_SIZE];
+			coarseCells[team] = cells;
+		}
+		return cells[cell.x, cell.y] ?? (cells[cell.x, cell.y] = new LinkedList<MapObject>());
+	}
+
+	static IntVector2 CoarseCell(MapObject mapObject) {
+		return new IntVector2(mapObject.Center.x / MapHelper.COARSE_SIZE, mapObject.Center.y / MapHelper.COARSE_SIZE);
+	}
+
+	public void AddMapObject(MapObject mapObject) {
+		GetMapObjectsByCoarsePosition(CoarseCell(mapObject), mapObject.TeamID).AddLast(mapObject);
+	}
+
+	public void RemoveMapObject(MapObject mapObject) {
+		GetMapObjectsByCoarsePosition(CoarseCell(mapObject), mapObject.TeamID).Remove(mapObject);
+	}
+
+	/// <summary>
+	/// The shield of another owner that covers the square, unless the hero shooting stands inside it.
+	/// </summary>
+	public DamageRedirectionInstance? CheckForShieldOnSquare(int ownerId, IntVector2 pos, IntVector2? heroCenter, bool heroIsFlying = false) {
+		foreach (ShieldSource shield in FindObjectsOfType<ShieldSource>()) {
+			int radiusSquared = shield.shieldSize * shield.shieldSize;
+			bool heroInside = heroCenter.HasValue && (heroCenter.Value - shield.mapObject.Center).SqrMagnitude <= radiusSquared;
+			if (shield.mapObject.TeamID != ownerId && (pos - shield.mapObject.Center).SqrMagnitude <= radiusSquared && !heroInside) {
+				return new DamageRedirectionInstance { shieldSize = shield.shieldSize, source = shield };
+			}
+		}
+		return null;
 	}
 
 	public List<Building> GetListOfWorkableBuildings(WorkableBuildingType type) {

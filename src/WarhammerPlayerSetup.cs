@@ -11,6 +11,16 @@ public enum ResourceLoadError
     NotInBundle
 }
 
+/// <summary>
+/// A player of a battle.
+/// </summary>
+public class WarhammerPlayerSetup
+{
+    public string playerId;
+    public string playerName;
+    public int team;
+}
+
 public delegate void P2PSynAckHandler(Multiplex.Connect.Player player, WarhammerPlayerSetup setup, int ackCode);
 public delegate void UpdatedPlayerCreatureEvent(PlayerCreature creature);
 /// <summary>

@@ -107,6 +107,19 @@ namespace UnityEngine
 			return (T)FindObjectOfType(typeof(T));
 		}
 
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			var found = new List<T>();
+			foreach (GameObject go in Engine.SceneObjects())
+			{
+				if (go.activeInHierarchy)
+				{
+					found.AddRange(go.GetComponents<T>());
+				}
+			}
+			return found.ToArray();
+		}
+
 		/// <summary>
 		/// Copies a GameObject tree with its components. Public and [SerializeField] fields are copied;
 		/// references into the copied tree point at the copies.

@@ -1,0 +1,8 @@
+/// <summary>
+/// Where an attack was started from.
+/// </summary>
+public enum AttackSource {
+	WorldMap,
+	Revenge,
+	Skirmish
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A legion a creature fights for.
+/// </summary>
+public class Legion {
+	public string id;
+	public string name;
+}

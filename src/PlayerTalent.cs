@@ -1,0 +1,6 @@
+/// <summary>
+/// A talent the player assigns to a creature.
+/// </summary>
+public class PlayerTalent {
+	public string id;
+}
