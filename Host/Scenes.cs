@@ -53,6 +53,8 @@ namespace Host
 			managers.AddComponent<UIPopupManager>();
 			managers.AddComponent<AccountManager>();
 			managers.AddComponent<ContextDisplayManager>();
+			managers.AddComponent<LocalizationManager>();
+			managers.AddComponent<SuperSonicAdsManager>();
 			return managers;
 		}
 

@@ -5,7 +5,10 @@ using UnityEngine;
 /// A building of a base that the player can select, drag and build.
 /// </summary>
 public class BaseBuilding : Building, ISelectable {
+	public const string PROGRESS_BAR_VIEW = "UI/ProgressBar";
+
 	public bool IsSelected { get; private set; }
+	ProgressBar progressBar;
 	public bool IsDragged { get; private set; }
 
 	public IntVector2 Position {
@@ -57,5 +60,49 @@ public class BaseBuilding : Building, ISelectable {
 
 	public void PlayerUpdateFromState(BuildingState state) {
 		UpdateFromState(state, PlayerStateManager.Instance.Faction);
+	}
+
+	public override void UpdateFromState(BuildingState state, string faction) {
+		base.UpdateFromState(state, faction);
+		RefreshProgressBar();
+	}
+
+	/// <summary>
+	/// The work shown over the building: its construction or upgrade, or for a tech building the research
+	/// that runs; null when there is none.
+	/// </summary>
+	ProgressBarState CurrentWork() {
+		if (State.actionType == BuildingActionType.Constructing || State.actionType == BuildingActionType.Upgrading) {
+			return new ProgressBarState(State.guid, ourData.iconPath, State.actionStartTime, TimeSpan.FromSeconds(State.actionDuration));
+		}
+		if (ourData.type == "tech" && PlayerStateManager.Instance.IsResearching()) {
+			ResearchState research = PlayerStateManager.Instance.Data.config.research;
+			return new ProgressBarState(State.guid, "Icons/Research/" + research.techId, research.startTime, TimeSpan.FromSeconds(research.duration));
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Shows a progress bar over the building while it works, and removes it when the work ends.
+	/// </summary>
+	void RefreshProgressBar() {
+		ProgressBarState work = CurrentWork();
+		if (work == null) {
+			if (progressBar != null) {
+				Destroy(progressBar.gameObject);
+			}
+			progressBar = null;
+			return;
+		}
+		if (progressBar == null) {
+			progressBar = ComplexGuiUtilities.InstantiateGameObject<ProgressBar>(ResourceManager.Load<GameObject>(PROGRESS_BAR_VIEW));
+			progressBar.transform.SetParent(transform, false);
+			progressBar.transform.localPosition = new Vector3((ourData.length - 1) / 2f, 2, (ourData.width - 1) / 2f);
+		}
+		progressBar.SetState(work);
+	}
+
+	public void AdjustBuildTime(TimeSpan cut) {
+		ServerInterface.Instance.Execute(new SpeedUp(State.guid, cut));
 	}
 }

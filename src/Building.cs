@@ -13,7 +13,7 @@ public class Building : BuildingOnMap {
 		get { return new IntRect2(State.position, new IntVector2(ourData.length, ourData.width)); }
 	}
 
-	public void UpdateFromState(BuildingState state, string faction) {
+	public virtual void UpdateFromState(BuildingState state, string faction) {
 		State = state;
 		ourData = state.BuildingData;
 		Faction = faction;

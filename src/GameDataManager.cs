@@ -80,6 +80,22 @@ public class GameDataManager {
 		return integerConstants.TryGetValue(name, out value) ? value : defaultValue;
 	}
 
+	/// <summary>
+	/// "2d 5h", "3h 20m", "4m 9s" or "9s".
+	/// </summary>
+	public string ConvertTimeToString(TimeSpan time) {
+		if (time < TimeSpan.Zero) {
+			time = TimeSpan.Zero;
+		}
+		if (time.TotalDays >= 1) {
+			return (int)time.TotalDays + "d " + time.Hours + "h";
+		}
+		if (time.TotalHours >= 1) {
+			return time.Hours + "h " + time.Minutes + "m";
+		}
+		return time.TotalMinutes >= 1 ? time.Minutes + "m " + time.Seconds + "s" : time.Seconds + "s";
+	}
+
 	public float GetFloatConstant(string name, float defaultValue) {
 		float value;
 		return floatConstants.TryGetValue(name, out value) ? value : defaultValue;

@@ -7,4 +7,5 @@ public class PlayerConfig {
 	public int machineSpiritPoints;
 	public bool tutorialCompleted;
 	public PlayerBase player_base = new PlayerBase();
+	public ResearchState research;
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -26,6 +27,15 @@ public class PlayerStateManager : MonoBehaviour {
 
 	public string Faction {
 		get { return Data.config.faction; }
+	}
+
+	public bool IsResearching() {
+		ResearchState research = Data.config.research;
+		return research != null && research.startTime.AddSeconds(research.duration) > ServerInterface.Instance.ServerTime;
+	}
+
+	public void ReduceResearchTime(TimeSpan cut) {
+		ServerInterface.Instance.Execute(new SpeedUp(null, cut));
 	}
 
 	public void SetRallyzonesList(List<RallyZoneBuilding> rallyZones) {

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// A tag that floats over a building.
+/// </summary>
+public class BuildingTag : MonoBehaviour {
+}

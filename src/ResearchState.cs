@@ -1,0 +1,13 @@
+using System;
+
+/// <summary>
+/// The research running in the player's tech building.
+/// </summary>
+public class ResearchState {
+	public string techId;
+	public DateTime startTime;
+	/// <summary>
+	/// Seconds the research takes.
+	/// </summary>
+	public int duration;
+}
