@@ -104,11 +104,23 @@ namespace Host
 
 		/// <summary>
 		/// A path from a scene root ("Forge/btn_trade"), or the end of one that only one object has, or a
-		/// name that is unique in the scene.
+		/// name that is unique in the scene; "[N]" after it picks the Nth (from 0) of several.
 		/// </summary>
 		public static GameObject Find(string path)
 		{
 			var all = Engine.SceneObjects().ToArray();
+			int bracket = path.LastIndexOf('[');
+			if (bracket > 0 && path.EndsWith("]"))
+			{
+				string prefix = path.Substring(0, bracket);
+				var matches = all.Where(o => PathOf(o) == prefix || PathOf(o).EndsWith("/" + prefix)).ToArray();
+				int index = int.Parse(path.Substring(bracket + 1, path.Length - bracket - 2));
+				if (index < matches.Length)
+				{
+					return matches[index];
+				}
+				throw new ArgumentException("No object at " + path);
+			}
 			GameObject exact = all.FirstOrDefault(o => PathOf(o) == path);
 			if (exact != null)
 			{

@@ -165,6 +165,7 @@ public class ForgeEnhancingRelicsController : MonoBehaviour
 			case ForgeEnhancingRelicsControllerState.CONSUME_READY:
 				curState = ForgeEnhancingRelicsControllerState.ENHANCING;
 				UpdateDisplay();
+				ServerInterface.Instance.EnhanceRelic(curEnhancingItemController.OurRelic, curLockedInConsumingItemController.OurRelic, curSelectedRelicBonusToEnhance == null ? -1 : curSelectedRelicBonusToEnhance.OurIndex, serverSuccess, serverFailure);
 				break;
 			case ForgeEnhancingRelicsControllerState.ENHANCE_COMPLETE:
 				curState = ForgeEnhancingRelicsControllerState.IDLE;
@@ -295,6 +296,7 @@ public class ForgeEnhancingRelicsController : MonoBehaviour
 	{
 		RemoveAllInfoPopups();
 		curLockedInConsumingItemController = tappedItemController;
+		loadedConsumingItemIcon = null;
 		curConsumingItemController = null;
 		curState = ForgeEnhancingRelicsControllerState.CONSUME_READY;
 		curSelectedRelicBonusToEnhance = null;
@@ -508,8 +510,7 @@ public class ForgeEnhancingRelicsController : MonoBehaviour
 			tradeButtonIconRenderer.material.mainTexture = loadedTradeButtonShardIcon;
 			tradeButtonShardCountTextField.SetOverrideText(saleValueForRelic.b.ToString());
 		}
-		// The consumed relic's icon is cached once and is not cleared when the sacrifice is
-		// cancelled, so the next locked-in relic keeps showing the earlier texture.
+		// The consumed relic's icon is cached until another sacrifice is locked in.
 		if (!(curLockedInConsumingItemController == null) && curLockedInConsumingItemController.OurRelic != null)
 		{
 			if (loadedConsumingItemIcon == null)
@@ -557,9 +558,7 @@ public class ForgeEnhancingRelicsController : MonoBehaviour
 				break;
 			case ForgeEnhancingResult.NONE:
 			default:
-				// curEnhancingResult is never assigned in this class, so this message shows its
-				// default rather than the value in lastServerResponse.
-				throw new System.Exception("Somehow we got into a state where we are in Enhance complete but our result enum is set to unknown value: " + curEnhancingResult);
+				throw new System.Exception("Somehow we got into a state where we are in Enhance complete but our result enum is set to unknown value: " + lastServerResponse.ourResult);
 			}
 			break;
 		}

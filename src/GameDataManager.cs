@@ -29,6 +29,14 @@ public class GameDataManager {
 	/// </summary>
 	[JsonIgnore] public Dictionary<string, Dictionary<int, CombatUnitData>> TroopLevelMap = new Dictionary<string, Dictionary<int, CombatUnitData>>();
 	[JsonIgnore] public Dictionary<string, Dictionary<int, CombatUnitData>> HeroLevelMap = new Dictionary<string, Dictionary<int, CombatUnitData>>();
+	/// <summary>
+	/// Relic inventory slots by forge level, and the prices of the premium slots in buying order.
+	/// </summary>
+	public List<int> relicSlotsByForgeLevel = new List<int>();
+	public List<int> premiumRelicSlotPrices = new List<int>();
+	[JsonProperty] Dictionary<RELIC_RARITY, Pair<ShardTypes, int>> relicSaleValues = new Dictionary<RELIC_RARITY, Pair<ShardTypes, int>>();
+	public Dictionary<ShardTypes, ShardData> shardData = new Dictionary<ShardTypes, ShardData>();
+
 	[JsonIgnore] public Dictionary<string, BuildingData> buildingTypeData = new Dictionary<string, BuildingData>();
 	[JsonIgnore] public Dictionary<string, DebrisData> debrisDataById = new Dictionary<string, DebrisData>();
 
@@ -61,6 +69,13 @@ public class GameDataManager {
 			map[unit.type] = new Dictionary<int, CombatUnitData>();
 		}
 		map[unit.type][unit.level] = unit;
+	}
+
+	/// <summary>
+	/// The kind and number of shards a relic trades for, by its rarity.
+	/// </summary>
+	public Pair<ShardTypes, int> getSaleValueForRelic(RelicInfo relic) {
+		return relicSaleValues[relic.rarity];
 	}
 
 	public Legion GetLegion(string id) {

@@ -33,6 +33,21 @@ public class ServerInterface {
 		server.RedeemPromoCode(code, onSuccess, onFail);
 	}
 
+	/// <summary>
+	/// Enhances a relic by consuming another; the server decides the result, and the client's inventory
+	/// takes the relic it returns.
+	/// </summary>
+	public void EnhanceRelic(RelicInfo target, RelicInfo sacrifice, int bonusIndex, Action<RelicEnhancingResultServerResponse> onSuccess, Action<ServerRequest, Error> onFailure) {
+		var request = new ServerRequest { name = "EnhanceRelic" };
+		server.EnhanceRelic(target._id, sacrifice._id, bonusIndex, response => {
+			PlayerStateData data = PlayerStateManager.Instance.Data;
+			data.config.relics.RemoveAll(r => r._id == sacrifice._id);
+			data.config.relics[data.config.relics.FindIndex(r => r._id == target._id)] = response.resultingRelic;
+			data.NotifyListeners();
+			onSuccess(response);
+		}, message => onFailure(request, new Error { message = message }));
+	}
+
 	void OnActionApplied(ServerAction action) {
 		PlayerStateData data = PlayerStateManager.Instance.Data;
 		if (action.ZoneStateID == null) {

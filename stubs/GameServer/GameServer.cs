@@ -1,4 +1,4 @@
-// Stand-in for the game's server: keeps the player's state (from a JSON file) and the zones' placements, keeps its own clock, applies each action once and tells the client, and validates promo codes.
+// Stand-in for the game's server: keeps the player's state (from a JSON file) and the zones' placements, keeps its own clock, applies each action once and tells the client, validates promo codes, and computes relic enhancements.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -78,6 +78,36 @@ public class GameServer {
 			promoCodesRedeemed[code] = true;
 			onSuccess();
 		}
+	}
+
+	/// <summary>
+	/// Enhances the target relic by consuming the sacrifice, two different relics the player owns; the
+	/// chosen bonus must be one of the target's (-1 chooses its first). A sacrifice rarer than the target
+	/// raises the target's rarity by one and every bonus by the sacrifice's rarity (RARITY_INCREASE); one
+	/// as rare raises the chosen bonus by twice that (SUCCESS); a less rare one improves nothing (FAILURE).
+	/// </summary>
+	public void EnhanceRelic(string targetId, string sacrificeId, int bonusIndex, Action<RelicEnhancingResultServerResponse> onSuccess, Action<string> onFail) {
+		RelicInfo target = state.config.relics.Find(r => r._id == targetId);
+		RelicInfo sacrifice = state.config.relics.Find(r => r._id == sacrificeId);
+		int index = bonusIndex < 0 ? 0 : bonusIndex;
+		if (target == null || sacrifice == null || target == sacrifice || index >= target.bonuses.Count) {
+			onFail("Cannot enhance " + targetId + " with " + sacrificeId);
+			return;
+		}
+		state.config.relics.Remove(sacrifice);
+		var response = new RelicEnhancingResultServerResponse { bonusImprovedIndex = index, ourResult = ForgeEnhancingResult.FAILURE };
+		int power = (int)sacrifice.rarity;
+		if (sacrifice.rarity > target.rarity) {
+			response.ourResult = ForgeEnhancingResult.RARITY_INCREASE;
+			target.rarity = (RELIC_RARITY)Math.Min((int)target.rarity + 1, (int)RELIC_RARITY.Legendary);
+			target.bonuses.ForEach(b => b.amount += power);
+		} else if (sacrifice.rarity == target.rarity) {
+			response.ourResult = ForgeEnhancingResult.SUCCESS;
+			target.bonuses[index].amount += 2 * power;
+		}
+		response.resultingRelic = Copy(target);
+		Debug.Log("Server enhanced " + targetId + " with " + sacrificeId + ": " + response.ourResult);
+		onSuccess(response);
 	}
 
 	static T Copy<T>(T value) {
