@@ -29,7 +29,13 @@ namespace Host
 				Battle("Assets/Data/Battles/battle_01.json");
 				return true;
 			case "world":
+				World();
+				return true;
 			case "audit":
+				Boot();
+				var auditor = new GameObject("MapAuditor");
+				auditor.AddComponent<Map>();
+				auditor.AddComponent<MapAuditor>();
 				return true;
 			default:
 				return false;
@@ -55,6 +61,9 @@ namespace Host
 			managers.AddComponent<ContextDisplayManager>();
 			managers.AddComponent<LocalizationManager>();
 			managers.AddComponent<SuperSonicAdsManager>();
+			managers.AddComponent<PushNotificationManager>();
+			managers.AddComponent<NotificationHandler>();
+			PushNotificationManager.Instance.Init();
 			return managers;
 		}
 
@@ -98,6 +107,28 @@ namespace Host
 			Wire(manager, "buildingHighlight", highlight);
 			manager.grid = grid;
 			return manager;
+		}
+
+		/// <summary>
+		/// The world map with three story-node placeholders, each carrying LoadPrefabInPlace and the story
+		/// node view as its prefab; as each wakes it is replaced.
+		/// </summary>
+		public static WorldMapController World()
+		{
+			Boot();
+			var world = new GameObject("WorldMap").AddComponent<WorldMapController>();
+			var prefab = Resources.Load<GameObject>("World/StoryNode");
+			for (int i = 0; i < 3; i++)
+			{
+				var placeholder = new GameObject("StoryNode" + (i + 1));
+				placeholder.SetActive(false);
+				placeholder.transform.parent = world.transform;
+				placeholder.transform.position = new Vector3(10 * i, 0, 5 * i);
+				Wire(placeholder.AddComponent<LoadPrefabInPlace>(), "prefab", prefab);
+				world.storyNodes.Add(placeholder);
+				placeholder.SetActive(true);
+			}
+			return world;
 		}
 
 		/// <summary>

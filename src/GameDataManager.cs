@@ -10,6 +10,8 @@ using Newtonsoft.Json;
 public class GameDataManager {
 	public static GameDataManager Instance { get; private set; }
 
+	public string ParseApplicationID;
+	public string ParseClientKey;
 	public Dictionary<string, string> stringConstants = new Dictionary<string, string>();
 	[JsonProperty] Dictionary<string, int> integerConstants = new Dictionary<string, int>();
 	[JsonProperty] Dictionary<string, float> floatConstants = new Dictionary<string, float>();

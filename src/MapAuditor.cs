@@ -49,7 +49,7 @@ public class MapAuditor : MonoBehaviour {
                 PathSizeInfo psi = null;
                 var data = JsonConvert.DeserializeObject<InterpolatablePlacementData>(text);
                 var pathSettings =
-                    (SavedPathData) JsonConvert.DeserializeObjectFromFile("Assets/NotBundled/Env/" + data.environmentConfig + ".txt", typeof (SavedPathData), null);
+                    (SavedPathData) JsonConvert.DeserializeObject(File.ReadAllText("Assets/NotBundled/Env/" + data.environmentConfig + ".txt"), typeof (SavedPathData));
                 foreach (var pathSize in pathSettings.pathData)
                 {
                     if (pathSize.size == 1)

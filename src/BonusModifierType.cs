@@ -1,0 +1,7 @@
+/// <summary>
+/// Whether a bonus adds a flat amount or a percentage.
+/// </summary>
+public enum BonusModifierType {
+	Flat,
+	Percent
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The definition of a gear type.
+/// </summary>
+public class GearDefinition {
+	public string id;
+}
