@@ -25,7 +25,7 @@ namespace Host
 			{
 				Do(words, text);
 			}
-			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is InvalidOperationException)
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is InvalidOperationException || e is System.IO.InvalidDataException || e is Newtonsoft.Json.JsonException)
 			{
 				Console.WriteLine("! " + e.Message);
 			}

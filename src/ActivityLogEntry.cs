@@ -5,6 +5,5 @@ using System;
 /// </summary>
 public class ActivityLogEntry {
 	public DateTime time;
-	public string attackerName;
 	public bool baseDestroyed;
 }

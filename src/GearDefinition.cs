@@ -2,5 +2,4 @@
 /// The definition of a gear type.
 /// </summary>
 public class GearDefinition {
-	public string id;
 }

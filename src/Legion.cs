@@ -3,5 +3,4 @@
 /// </summary>
 public class Legion {
 	public string id;
-	public string name;
 }

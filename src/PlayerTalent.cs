@@ -2,5 +2,4 @@
 /// A talent the player assigns to a creature.
 /// </summary>
 public class PlayerTalent {
-	public string id;
 }

@@ -2,5 +2,4 @@
 /// The settings of a skirmish battle.
 /// </summary>
 public class SkirmishSettings {
-	public SkirmishVariant variant;
 }

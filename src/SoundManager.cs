@@ -16,10 +16,6 @@ public class SoundManager : MonoBehaviour {
 		source = gameObject.AddComponent<AudioSource>();
 	}
 
-	public int LoadedSounds {
-		get { return clips.Count; }
-	}
-
 	/// <summary>
 	/// Loads the clips of each string constant in a comma-separated list of constant names.
 	/// </summary>

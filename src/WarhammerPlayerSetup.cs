@@ -18,7 +18,6 @@ public class WarhammerPlayerSetup
 {
     public string playerId;
     public string playerName;
-    public int team;
 }
 
 public delegate void P2PSynAckHandler(Multiplex.Connect.Player player, WarhammerPlayerSetup setup, int ackCode);

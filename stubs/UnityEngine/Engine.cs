@@ -127,7 +127,7 @@ namespace UnityEngine
 		/// Calls a message method of a component, public or private, with no argument or with one.
 		/// An exception is logged and counted, as Unity does.
 		/// </summary>
-		public static bool Call(Component target, string method, object arg = null, bool withArg = false)
+		public static bool Call(Component target, string method, object arg = null)
 		{
 			MethodInfo info = Find(target.GetType(), method);
 			if (info == null)
@@ -192,7 +192,7 @@ namespace UnityEngine
 				}
 				foreach (Component c in go.components.ToArray())
 				{
-					if (c is MonoBehaviour && !c.destroyed && Call(c, method, value, true))
+					if (c is MonoBehaviour && !c.destroyed && Call(c, method, value))
 					{
 						received = true;
 					}

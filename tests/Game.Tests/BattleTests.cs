@@ -198,7 +198,7 @@ namespace Game.Tests
 		{
 			var creature = new Creature("guardsman", 2, "ultramarines");
 			Assert.Equal("guardsman_2", creature.Definition.id);
-			Assert.Equal("Ultramarines", creature.Legion.name);
+			Assert.Same(GameDataManager.Instance.GetLegion("ultramarines"), creature.Legion);
 			creature.SetBonusHealth(100);
 			Assert.Equal(1300, creature.GetAdjustedStat("hitpoints"));
 			Assert.Equal(3, creature.GetAdjustedStat("armor"));

@@ -5,10 +5,6 @@ namespace TALROLOR.UI {
 	/// A scrolling list whose entries are its children.
 	/// </summary>
 	public class UIScroller : MonoBehaviour {
-		public int EntryCount {
-			get { return transform.childCount; }
-		}
-
 		/// <summary>
 		/// Removes the entries; destroyEntries also destroys them.
 		/// </summary>
