@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using Newtonsoft.Json.Linq;
 using TALROLOR.UI;
 using UnityEngine;
