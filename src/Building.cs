@@ -7,7 +7,6 @@ using UnityEngine;
 public class Building : BuildingOnMap {
 	public BuildingState State { get; private set; }
 	public BuildingData ourData { get; private set; }
-	public string Faction { get; private set; }
 
 	public IntRect2 Rectangle {
 		get { return new IntRect2(State.position, new IntVector2(ourData.length, ourData.width)); }
@@ -16,10 +15,12 @@ public class Building : BuildingOnMap {
 	public virtual void UpdateFromState(BuildingState state, string faction) {
 		State = state;
 		ourData = state.BuildingData;
-		Faction = faction;
 		transform.position = new Vector3(state.position.x, 0, state.position.y);
 		gameObject.layer = LayerMask.NameToLayer("Buildings");
-		BoxCollider box = GetComponent<BoxCollider>() ?? gameObject.AddComponent<BoxCollider>();
+		BoxCollider box = GetComponent<BoxCollider>();
+		if (box == null) {
+			box = gameObject.AddComponent<BoxCollider>();
+		}
 		box.center = new Vector3((ourData.length - 1) / 2f, 0.5f, (ourData.width - 1) / 2f);
 		box.size = new Vector3(ourData.length, 1, ourData.width);
 		Center = state.position + new IntVector2(ourData.length / 2, ourData.width / 2);

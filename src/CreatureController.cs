@@ -10,7 +10,6 @@ public class CreatureController : MonoBehaviour {
 	protected IntVector2 offsetPosition;
 	bool isDead;
 
-	public Creature Creature { get; private set; }
 	public MapObject MyMapObject { get; private set; }
 	public int TeamID { get; private set; }
 	public string RallyZoneID { get; private set; }
@@ -33,7 +32,6 @@ public class CreatureController : MonoBehaviour {
 	/// Places the creature on the square it stands on.
 	/// </summary>
 	public virtual void SetCreature(Creature creature, int teamId, string rallyZoneId, CreatureCompany company = null) {
-		Creature = creature;
 		definition = creature.Definition;
 		TeamID = teamId;
 		RallyZoneID = rallyZoneId;

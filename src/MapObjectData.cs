@@ -5,7 +5,6 @@ using UnityEngine;
 /// The definition of an object placed on a map, whose prefabs live under path.
 /// </summary>
 public abstract class MapObjectData {
-	public string id;
 	public string path;
 
 	public abstract GameObject GetPrefab(string requestedFaction, string requestedLegion);

@@ -4,7 +4,6 @@ using System.Linq;
 /// The player's base: its placed buildings and rubble, and the buildings in storage.
 /// </summary>
 public class PlayerBase {
-	public string environmentConfig;
 	public SavedPlacementData buildings = new SavedPlacementData();
 	public SavedPlacementData stowedBuildings = new SavedPlacementData();
 

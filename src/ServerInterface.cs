@@ -25,8 +25,8 @@ public class ServerInterface {
 		return server.GetZoneState(zoneStateID);
 	}
 
-	public void Execute(object action) {
-		server.Execute((ServerAction)action);
+	public void Execute(ServerAction action) {
+		server.Execute(action);
 	}
 
 	public void RedeemPromoCode(string code, Action onSuccess, Action<string> onFail) {

@@ -2,7 +2,7 @@ using TALROLOR.UI;
 using UnityEngine;
 
 /// <summary>
-/// The store, where premium currency is bought through the app store's billing.
+/// The store's popup, opened when the player cannot afford a purchase.
 /// </summary>
 public class TreasuryPopup : MonoBehaviour {
 	public void Setup() {
@@ -11,9 +11,7 @@ public class TreasuryPopup : MonoBehaviour {
 	}
 
 	void OnGUIButtonClicked(UIButton button) {
-		if (button.name == "btn_buy") {
-			BillingService.Purchase("machine_spirit_pack", paid => Debug.Log(paid ? "Treasury: purchased" : "Treasury: nothing was bought"));
-		} else if (button.name == "btn_close") {
+		if (button.name == "btn_close") {
 			UIPopupManager.Instance.UnregisterPopup(gameObject);
 			Destroy(gameObject);
 		}

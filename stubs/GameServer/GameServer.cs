@@ -11,7 +11,7 @@ public class GameServer {
 	readonly PlayerStateData state;
 	readonly Dictionary<string, SavedPlacementData> zones = new Dictionary<string, SavedPlacementData>();
 	readonly Dictionary<string, bool> promoCodesRedeemed;
-	readonly DateTime clockStart;
+	readonly DateTime clockStart = DateTime.UtcNow;
 	readonly float gameTimeAtStart = Time.time;
 
 	/// <summary>
@@ -20,12 +20,10 @@ public class GameServer {
 	public event Action<ServerAction> ActionApplied;
 
 	/// <summary>
-	/// The clock starts at the real time, or at the given one, and advances with the game time that
-	/// frames play.
+	/// The clock starts at the real time and advances with the game time that frames play.
 	/// </summary>
-	public GameServer(string stateFile, DateTime? clockStart = null) {
+	public GameServer(string stateFile) {
 		state = JsonConvert.DeserializeObject<PlayerStateData>(File.ReadAllText(stateFile));
-		this.clockStart = clockStart ?? DateTime.UtcNow;
 		promoCodesRedeemed = new Dictionary<string, bool>();
 		foreach (string code in JsonConvert.DeserializeObject<string[]>(File.ReadAllText("stubs/GameServer/PromoCodes.json"))) {
 			promoCodesRedeemed[code] = false;

@@ -28,14 +28,6 @@ namespace UnityEngine
 		{
 		}
 
-		public GameObject(string name, params Type[] types) : this(name, false)
-		{
-			foreach (Type t in types)
-			{
-				AddComponent(t);
-			}
-		}
-
 		internal GameObject(string name, bool isAsset)
 		{
 			this.name = name;
@@ -50,11 +42,6 @@ namespace UnityEngine
 		public Transform transform
 		{
 			get { return (Transform)components[0]; }
-		}
-
-		public GameObject gameObject
-		{
-			get { return this; }
 		}
 
 		public bool activeSelf
@@ -184,11 +171,6 @@ namespace UnityEngine
 			Engine.Send(new[] { this }, methodName, value, options);
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
-		}
-
 		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			var chain = new List<GameObject>();
@@ -197,11 +179,6 @@ namespace UnityEngine
 				chain.Add(t.gameObject);
 			}
 			Engine.Send(chain, methodName, value, options);
-		}
-
-		public bool CompareTag(string other)
-		{
-			return tag == other;
 		}
 	}
 
@@ -227,25 +204,9 @@ namespace UnityEngine
 			set { owner.name = value; }
 		}
 
-		public string tag
-		{
-			get { return owner.tag; }
-			set { owner.tag = value; }
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return owner.GetComponent(type);
-		}
-
 		public T GetComponent<T>()
 		{
 			return owner.GetComponent<T>();
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return owner.GetComponents<T>();
 		}
 
 		public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -268,19 +229,9 @@ namespace UnityEngine
 			owner.SendMessage(methodName, value, options);
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			owner.SendMessage(methodName, null, options);
-		}
-
 		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			owner.SendMessageUpwards(methodName, value, options);
-		}
-
-		public bool CompareTag(string other)
-		{
-			return owner.tag == other;
 		}
 	}
 
@@ -329,25 +280,12 @@ namespace UnityEngine
 			return coroutine;
 		}
 
-		public void StopCoroutine(Coroutine coroutine)
-		{
-			if (coroutine != null)
-			{
-				coroutine.Stop();
-			}
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in coroutines.ToArray())
 			{
 				c.Stop();
 			}
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 }

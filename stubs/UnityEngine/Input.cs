@@ -31,7 +31,7 @@ namespace UnityEngine
 	{
 		static readonly List<Touch> nextTouches = new List<Touch>();
 		static Touch[] currentTouches = new Touch[0];
-		static bool nextDown, nextUp, held, down, up;
+		static bool nextDown, nextUp, down, up;
 
 		public static Vector3 mousePosition { get; private set; }
 
@@ -44,7 +44,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// The device: the mouse for the next frame; a press is held until it is released.
+		/// The device: the mouse for the next frame.
 		/// </summary>
 		public static void SetMouse(Vector2 position, bool pressed, bool released)
 		{
@@ -59,7 +59,6 @@ namespace UnityEngine
 			nextTouches.Clear();
 			down = nextDown;
 			up = nextUp;
-			held = (held || down) && !up;
 			nextDown = nextUp = false;
 		}
 
@@ -88,11 +87,6 @@ namespace UnityEngine
 		{
 			return button == 0 && up;
 		}
-
-		public static bool GetMouseButton(int button)
-		{
-			return button == 0 && held;
-		}
 	}
 
 	public struct Ray
@@ -117,11 +111,6 @@ namespace UnityEngine
 		public Collider collider { get; set; }
 		public Vector3 point { get; set; }
 		public float distance { get; set; }
-
-		public Transform transform
-		{
-			get { return collider == null ? null : collider.transform; }
-		}
 	}
 
 	public class Collider : Component
@@ -143,7 +132,6 @@ namespace UnityEngine
 		public int cullingMask = -1;
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float fieldOfView = 60f;
 
 		static IEnumerable<Camera> Enabled()
 		{
@@ -174,7 +162,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// A ray from the near plane through a screen point in pixels, (0,0) at the bottom left.
+		/// A ray from the near plane through a screen point in pixels, (0,0) at the bottom left. Every
+		/// camera is taken as orthographic.
 		/// </summary>
 		public Ray ScreenPointToRay(Vector3 screen)
 		{
@@ -182,14 +171,8 @@ namespace UnityEngine
 			float nx = screen.x / Screen.width * 2f - 1f;
 			float ny = screen.y / Screen.height * 2f - 1f;
 			Quaternion rotation = transform.rotation;
-			if (orthographic)
-			{
-				var local = new Vector3(nx * orthographicSize * aspect, ny * orthographicSize, nearClipPlane);
-				return new Ray(transform.position + rotation * local, rotation * Vector3.forward);
-			}
-			float tan = (float)Math.Tan(fieldOfView * Math.PI / 360.0);
-			var direction = new Vector3(nx * tan * aspect, ny * tan, 1f);
-			return new Ray(transform.position + rotation * (direction * nearClipPlane), rotation * direction);
+			var local = new Vector3(nx * orthographicSize * aspect, ny * orthographicSize, nearClipPlane);
+			return new Ray(transform.position + rotation * local, rotation * Vector3.forward);
 		}
 	}
 
@@ -220,11 +203,6 @@ namespace UnityEngine
 				}
 			}
 			return hitInfo.collider != null;
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-		{
-			return Raycast(ray, out hitInfo, float.MaxValue, -1);
 		}
 
 		static bool Hit(Ray ray, BoxCollider box, out float distance)

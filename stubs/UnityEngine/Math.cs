@@ -16,11 +16,6 @@ namespace UnityEngine
 			this.y = y;
 		}
 
-		public static Vector2 zero
-		{
-			get { return new Vector2(0, 0); }
-		}
-
 		public static Vector2 operator +(Vector2 a, Vector2 b)
 		{
 			return new Vector2(a.x + b.x, a.y + b.y);
@@ -110,19 +105,9 @@ namespace UnityEngine
 			return new Vector3(a.x / d, a.y / d, a.z / d);
 		}
 
-		public static bool operator ==(Vector3 a, Vector3 b)
-		{
-			return (a - b).magnitude < 1e-5f;
-		}
-
-		public static bool operator !=(Vector3 a, Vector3 b)
-		{
-			return !(a == b);
-		}
-
 		public override bool Equals(object other)
 		{
-			return other is Vector3 && this == (Vector3)other;
+			return other is Vector3 && (this - (Vector3)other).magnitude < 1e-5f;
 		}
 
 		public override int GetHashCode()
@@ -230,12 +215,10 @@ namespace UnityEngine
 
 	public struct Bounds
 	{
-		public Vector3 center;
 		public Vector3 size;
 
 		public Bounds(Vector3 center, Vector3 size)
 		{
-			this.center = center;
 			this.size = size;
 		}
 	}
@@ -252,11 +235,6 @@ namespace UnityEngine
 			return (int)Math.Ceiling(f);
 		}
 
-		public static int FloorToInt(float f)
-		{
-			return (int)Math.Floor(f);
-		}
-
 		public static float Max(float a, float b)
 		{
 			return a > b ? a : b;
@@ -266,36 +244,11 @@ namespace UnityEngine
 		{
 			return a > b ? a : b;
 		}
-
-		public static float Min(float a, float b)
-		{
-			return a < b ? a : b;
-		}
-
-		public static int Min(int a, int b)
-		{
-			return a < b ? a : b;
-		}
-
-		public static float Abs(float f)
-		{
-			return Math.Abs(f);
-		}
-
-		public static float Clamp01(float f)
-		{
-			return f < 0 ? 0 : f > 1 ? 1 : f;
-		}
 	}
 
 	public static class Random
 	{
-		static System.Random generator = new System.Random(1);
-
-		public static void InitState(int seed)
-		{
-			generator = new System.Random(seed);
-		}
+		static readonly System.Random generator = new System.Random(1);
 
 		/// <summary>
 		/// The maximum is excluded.
@@ -303,11 +256,6 @@ namespace UnityEngine
 		public static int Range(int min, int max)
 		{
 			return max <= min ? min : generator.Next(min, max);
-		}
-
-		public static float Range(float min, float max)
-		{
-			return min + (float)generator.NextDouble() * (max - min);
 		}
 	}
 

@@ -53,21 +53,6 @@ namespace UnityEngine
 			Engine.Destroy(obj, t);
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			Engine.DestroyNow(obj);
-		}
-
-		public static Object Instantiate(Object original)
-		{
-			return Clone(original, null, null, null);
-		}
-
-		public static Object Instantiate(Object original, Transform parent)
-		{
-			return Clone(original, parent, null, null);
-		}
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Clone(original, null, position, rotation);
@@ -237,9 +222,5 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject, new()
-		{
-			return new T();
-		}
 	}
 }

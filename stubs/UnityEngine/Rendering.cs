@@ -58,12 +58,6 @@ namespace UnityEngine
 			block.Clear();
 			block.SetTexture("_MainTex", properties.GetTexture("_MainTex"));
 		}
-
-		public void GetPropertyBlock(MaterialPropertyBlock properties)
-		{
-			properties.Clear();
-			properties.SetTexture("_MainTex", block.GetTexture("_MainTex"));
-		}
 	}
 
 	public class TextMesh : Component
@@ -123,11 +117,6 @@ namespace UnityEngine
 		public void Play()
 		{
 			isPlaying = true;
-		}
-
-		public void Stop()
-		{
-			isPlaying = false;
 		}
 	}
 

@@ -28,11 +28,6 @@ namespace UnityEngine
 			Console.WriteLine("[Error] " + message);
 		}
 
-		public static void LogException(Exception exception)
-		{
-			Engine.Report(exception);
-		}
-
 		public static void DrawLine(Vector3 start, Vector3 end, Color color)
 		{
 		}
@@ -71,17 +66,6 @@ namespace UnityEngine
 		}
 
 		public static void SetString(string key, string value)
-		{
-			Values[key] = value;
-		}
-
-		public static int GetInt(string key, int defaultValue = 0)
-		{
-			object value;
-			return Values.TryGetValue(key, out value) ? Convert.ToInt32(value) : defaultValue;
-		}
-
-		public static void SetInt(string key, int value)
 		{
 			Values[key] = value;
 		}

@@ -103,16 +103,6 @@ namespace UnityEngine
 			set { localRotation = Quaternion.Euler(value.x, value.y, value.z); }
 		}
 
-		public Vector3 eulerAngles
-		{
-			set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
-		}
-
-		public Vector3 forward
-		{
-			get { return rotation * Vector3.forward; }
-		}
-
 		public Vector3 TransformPoint(Vector3 point)
 		{
 			return position + rotation * Vector3.Scale(lossyScale, point);

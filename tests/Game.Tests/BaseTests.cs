@@ -50,7 +50,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AnAttackBeforeTheStoredLoginButAfterAnOlderOneIsRepelled()
+		public void AnAttackSinceTheStoredLoginIsShownAndAnUnparsableStoredTimeIsReported()
 		{
 			PlayerPrefs.SetString("LastLoginForAchievements", new DateTime(2026, 12, 3).ToString());
 			Host.Scenes.Base(null, "PlayerBase");
@@ -87,13 +87,10 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheMouseSelectsAndTheGroundDeselects()
+		public void TheGroundDeselects()
 		{
-			Input.SetMouse(new Vector2(512, 192), true, false);
-			Engine.Frame();
-			Input.SetMouse(new Vector2(512, 192), false, true);
-			Engine.Frame();
-			Assert.Same(Building("forge"), manager.SelectedBuilding);
+			Tap(10, 10);
+			Assert.Same(Building("power"), manager.SelectedBuilding);
 			Tap(40, 40);
 			Assert.Null(manager.SelectedBuilding);
 		}

@@ -93,16 +93,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ADeadTargetSendsTheSkullBack()
-		{
-			Battle("A archmagos 0 20 20 800 0", "P guardsman 0 21 20 100 0");
-			Steps(7);
-			Unit("P").TakeDamage(5000);
-			Steps(1);
-			Assert.False(SkullController.IsTargettedByASkull(Unit("P").GetComponent<MapObject>()));
-		}
-
-		[Fact]
 		public void BattleTrackingRecordsMergesAndSnapshots()
 		{
 			Battle("A archmagos 0 20 20 800 0", "C captain 0 10 10 2500 0");

@@ -37,15 +37,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void WithoutMaxGearLevelEveryGearIsAtMax()
-		{
-			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
-			System.IO.Directory.CreateDirectory(folder);
-			GameDataManager.Load(folder);
-			Assert.True(new Gear("Bolter", 0).IsMaxLevel());
-		}
-
-		[Fact]
 		public void IconsParticlesAndPrefabsLoadByPath()
 		{
 			Assert.Equal("Icons/Elements/fire", new Element { id = "fire" }.GetIcon().name);

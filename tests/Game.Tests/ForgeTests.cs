@@ -214,7 +214,6 @@ namespace Game.Tests
 			Press("btn_addSlot");
 			GameObject.FindObjectOfType<ConfirmPopup>().transform.Find("btn_yes").SendMessage("OnClicked");
 			Assert.NotNull(GameObject.FindObjectOfType<TreasuryPopup>());
-			GameObject.FindObjectOfType<TreasuryPopup>().transform.Find("btn_buy").SendMessage("OnClicked");
 			Assert.Equal(50, Config.machineSpiritPoints);
 			Assert.Equal(1, Config.premiumRelicSlots);
 		}

@@ -9,7 +9,8 @@ namespace TALROLOR.UI {
 		/// Removes the entries; destroyEntries also destroys them.
 		/// </summary>
 		public void Clear(bool destroyEntries) {
-			foreach (Transform entry in transform) {
+			for (int i = transform.childCount - 1; i >= 0; i--) {
+				Transform entry = transform.GetChild(i);
 				entry.SetParent(null, false);
 				if (destroyEntries) {
 					Destroy(entry.gameObject);
