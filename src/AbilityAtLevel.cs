@@ -1,7 +1,8 @@
 /// <summary>
 /// What an ability does at one level.
 /// </summary>
-public class AbilityAtLevel {
+public class AbilityAtLevel
+{
 	public AbilityType type;
 	public int level;
 	public bool IsHeroAbility;

@@ -1,7 +1,8 @@
 /// <summary>
 /// The ability a hero uses.
 /// </summary>
-public enum AbilityType {
+public enum AbilityType
+{
 	NONE,
 	orbitalStrike,
 	psychicShield

@@ -1,7 +1,8 @@
 /// <summary>
 /// Where an attack was started from.
 /// </summary>
-public enum AttackSource {
+public enum AttackSource
+{
 	WorldMap,
 	Revenge,
 	Skirmish

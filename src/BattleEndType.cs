@@ -1,7 +1,8 @@
 /// <summary>
 /// How a battle ended.
 /// </summary>
-public enum BattleEndType {
+public enum BattleEndType
+{
 	Destruction,
 	TimeOut,
 	Surrender

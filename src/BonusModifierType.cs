@@ -1,7 +1,8 @@
 /// <summary>
 /// Whether a bonus adds a flat amount or a percentage.
 /// </summary>
-public enum BonusModifierType {
+public enum BonusModifierType
+{
 	Flat,
 	Percent
 }

@@ -3,5 +3,6 @@ using UnityEngine;
 /// <summary>
 /// A tag that floats over a building.
 /// </summary>
-public class BuildingTag : MonoBehaviour {
+public class BuildingTag : MonoBehaviour
+{
 }

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 /// <summary>
 /// The definition of a troop (or hero) type at one level, from Assets/Data.
 /// </summary>
-public class CombatUnitData {
+public class CombatUnitData
+{
 	public string id;
 	public string type;
 	public int level;

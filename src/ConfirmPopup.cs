@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// A YES or NO question; the answer goes to Callback and the popup closes.
 /// </summary>
-public class ConfirmPopup : MonoBehaviour {
+public class ConfirmPopup : MonoBehaviour
+{
 	public const string VIEW = "UI/Popups/confirmPopup";
 
 	public UITextField title;
@@ -16,7 +17,8 @@ public class ConfirmPopup : MonoBehaviour {
 	/// <summary>
 	/// Opens the popup, showing the price in premium currency.
 	/// </summary>
-	public static ConfirmPopup MakePopupAndSetSpendPremiumMode(string title, string message, int price) {
+	public static ConfirmPopup MakePopupAndSetSpendPremiumMode(string title, string message, int price)
+	{
 		ConfirmPopup popup = ComplexGuiUtilities.createGameObjectAndGetComponent<ConfirmPopup>(VIEW);
 		popup.title.SetOverrideText(title);
 		popup.message.SetOverrideText(message);
@@ -25,13 +27,16 @@ public class ConfirmPopup : MonoBehaviour {
 		return popup;
 	}
 
-	void OnGUIButtonClicked(UIButton button) {
-		if (button.name != "btn_yes" && button.name != "btn_no") {
+	void OnGUIButtonClicked(UIButton button)
+	{
+		if (button.name != "btn_yes" && button.name != "btn_no")
+		{
 			return;
 		}
 		UIPopupManager.Instance.UnregisterPopup(gameObject);
 		Destroy(gameObject);
-		if (Callback != null) {
+		if (Callback != null)
+		{
 			Callback(button.name == "btn_yes" ? UIPopupResult.YES : UIPopupResult.NO);
 		}
 	}

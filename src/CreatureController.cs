@@ -4,7 +4,8 @@ using UnityEngine;
 /// A creature in battle: placed on the map as a map object of its team with the health its definition
 /// gives, stepped by the ExecutionManager, and dead when its health reaches zero.
 /// </summary>
-public class CreatureController : MonoBehaviour {
+public class CreatureController : MonoBehaviour
+{
 	protected CombatUnitData definition;
 	protected CreatureCompany myGroup;
 	protected IntVector2 offsetPosition;
@@ -31,7 +32,8 @@ public class CreatureController : MonoBehaviour {
 	/// <summary>
 	/// Places the creature on the square it stands on.
 	/// </summary>
-	public virtual void SetCreature(Creature creature, int teamId, string rallyZoneId, CreatureCompany company = null) {
+	public virtual void SetCreature(Creature creature, int teamId, string rallyZoneId, CreatureCompany company = null)
+	{
 		definition = creature.Definition;
 		TeamID = teamId;
 		RallyZoneID = rallyZoneId;
@@ -45,32 +47,39 @@ public class CreatureController : MonoBehaviour {
 		gameObject.AddComponent<ProjectileTarget>();
 		Map.Instance.AddMapObject(MyMapObject);
 		ExecutionManager.Instance.Register(this);
-		if (definition is HeroData) {
+		if (definition is HeroData)
+		{
 			GameManager.Instance.SetHero(teamId, this);
 		}
 	}
 
-	public virtual void performLogicStep() {
-		if (!isDead && DamageReceiver.IsDead) {
+	public virtual void performLogicStep()
+	{
+		if (!isDead && DamageReceiver.IsDead)
+		{
 			isDead = true;
 			OnDied();
 		}
 	}
 
-	protected virtual void OnDied() {
+	protected virtual void OnDied()
+	{
 		Map.Instance.RemoveMapObject(MyMapObject);
 		Debug.Log(name + " died");
 	}
 
-	public void OnHeroAbilityUsed(int animationSteps, IntVector2? lookAtTarget, bool clearBeacon) {
+	public void OnHeroAbilityUsed(int animationSteps, IntVector2? lookAtTarget, bool clearBeacon)
+	{
 		UsingHeroAbility = true;
 		LookTarget = lookAtTarget;
-		if (clearBeacon) {
+		if (clearBeacon)
+		{
 			Beacon = null;
 		}
 	}
 
-	public void OnHeroAbilityEnded() {
+	public void OnHeroAbilityEnded()
+	{
 		UsingHeroAbility = false;
 	}
 }

@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// A map object's health: it takes damage and healing, and is dead at zero.
 /// </summary>
-public class DamageReceiver : MonoBehaviour {
+public class DamageReceiver : MonoBehaviour
+{
 	public long Health { get; private set; }
 	public long MaxHealth { get; private set; }
 	public List<string> heroStatuses = new List<string>();
@@ -15,36 +16,44 @@ public class DamageReceiver : MonoBehaviour {
 	/// </summary>
 	public Transform HealthbarMount { get; private set; }
 
-	public bool IsDead {
+	public bool IsDead
+	{
 		get { return Health <= 0; }
 	}
 
-	void Awake() {
+	void Awake()
+	{
 		HealthbarMount = new GameObject("HealthbarMount").transform;
 		HealthbarMount.SetParent(transform, false);
 		HealthbarMount.localPosition = new Vector3(0, 2, 0);
 	}
 
-	public bool IsAtMaxHealth() {
+	public bool IsAtMaxHealth()
+	{
 		return Health >= MaxHealth;
 	}
 
-	public void SetHealth(long health, long maxHealth) {
+	public void SetHealth(long health, long maxHealth)
+	{
 		MaxHealth = maxHealth;
 		Health = Math.Min(health, maxHealth);
 	}
 
-	public void TakeDamage(long amount) {
+	public void TakeDamage(long amount)
+	{
 		Health = Math.Max(0, Health - amount);
 	}
 
-	public void TakeHealing(long amount) {
-		if (!IsDead) {
+	public void TakeHealing(long amount)
+	{
+		if (!IsDead)
+		{
 			Health = Math.Min(MaxHealth, Health + amount);
 		}
 	}
 
-	public void CancelHeroStatusesOnHeroAbilityUsage() {
+	public void CancelHeroStatusesOnHeroAbilityUsage()
+	{
 		heroStatuses.Clear();
 	}
 }

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 /// <summary>
 /// What a battle earned, as the end-of-game screen shows it.
 /// </summary>
-public class EndOfGameResult {
+public class EndOfGameResult
+{
 	public string battle_id;
 	public string nodeID;
 	public int victorIndex;

@@ -1,6 +1,7 @@
 /// <summary>
 /// Why the server did not serve a request.
 /// </summary>
-public class Error {
+public class Error
+{
 	public string message;
 }

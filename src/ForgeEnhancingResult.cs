@@ -1,7 +1,8 @@
 /// <summary>
 /// What an enhancement did to the relic.
 /// </summary>
-public enum ForgeEnhancingResult {
+public enum ForgeEnhancingResult
+{
 	NONE,
 	SUCCESS,
 	FAILURE,

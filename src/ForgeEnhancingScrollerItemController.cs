@@ -5,7 +5,8 @@ using UnityEngine;
 /// An entry of the forge's relic list: an owned relic, an empty slot, or a slot locked until a forge
 /// level. A tap selects it; its info box offers the relic as a sacrifice.
 /// </summary>
-public class ForgeEnhancingScrollerItemController : MonoBehaviour, UIToggleButton {
+public class ForgeEnhancingScrollerItemController : MonoBehaviour, UIToggleButton
+{
 	public GameObject infoBoxPrefab;
 	GameObject infoBox;
 
@@ -19,17 +20,21 @@ public class ForgeEnhancingScrollerItemController : MonoBehaviour, UIToggleButto
 	/// <summary>
 	/// The forge level that opens this slot; the slot is locked until then.
 	/// </summary>
-	public int ForgeLevelUnlock {
+	public int ForgeLevelUnlock
+	{
 		get { return forgeLevelUnlock; }
 		set { forgeLevelUnlock = value; Locked = value > 0; }
 	}
 
-	public string Label {
+	public string Label
+	{
 		get { return OurRelic != null ? OurRelic.name : Locked ? "Unlocks at forge level " + ForgeLevelUnlock : "Empty slot"; }
 	}
 
-	void OnClicked() {
-		if (Disabled) {
+	void OnClicked()
+	{
+		if (Disabled)
+		{
 			return;
 		}
 		IsActive = true;
@@ -40,9 +45,11 @@ public class ForgeEnhancingScrollerItemController : MonoBehaviour, UIToggleButto
 	/// <summary>
 	/// Shows the relic's info box; an empty or locked slot has none.
 	/// </summary>
-	public void OpenInfoPopup() {
+	public void OpenInfoPopup()
+	{
 		CloseInfoPopup();
-		if (OurRelic == null) {
+		if (OurRelic == null)
+		{
 			return;
 		}
 		infoBox = (GameObject)Instantiate(infoBoxPrefab, transform);
@@ -50,8 +57,10 @@ public class ForgeEnhancingScrollerItemController : MonoBehaviour, UIToggleButto
 		infoBox.GetComponent<UITextField>().SetOverrideText(OurRelic.name + ": " + string.Join(", ", OurRelic.bonuses));
 	}
 
-	public void CloseInfoPopup() {
-		if (infoBox != null) {
+	public void CloseInfoPopup()
+	{
+		if (infoBox != null)
+		{
 			Destroy(infoBox);
 			infoBox = null;
 		}
@@ -60,8 +69,10 @@ public class ForgeEnhancingScrollerItemController : MonoBehaviour, UIToggleButto
 	/// <summary>
 	/// The info box's confirm button offers this relic as the sacrifice.
 	/// </summary>
-	void OnGUIButtonClicked(UIButton button) {
-		if (button.name == "btn_confirm") {
+	void OnGUIButtonClicked(UIButton button)
+	{
+		if (button.name == "btn_confirm")
+		{
 			SendMessageUpwards("ForgeScrollerInfoBoxButtonTapped", this);
 		}
 	}

@@ -1,5 +1,6 @@
 /// <summary>
 /// The definition of a gear type.
 /// </summary>
-public class GearDefinition {
+public class GearDefinition
+{
 }

@@ -1,6 +1,7 @@
 /// <summary>
 /// A row that a CSV parser fills, known by its ID.
 /// </summary>
-public interface ICSVParseable {
+public interface ICSVParseable
+{
 	string GetID();
 }

@@ -1,6 +1,7 @@
 /// <summary>
 /// A legion a creature fights for.
 /// </summary>
-public class Legion {
+public class Legion
+{
 	public string id;
 }

@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The definition of an object placed on a map, whose prefabs live under path.
 /// </summary>
-public abstract class MapObjectData {
+public abstract class MapObjectData
+{
 	public string path;
 
 	public abstract GameObject GetPrefab(string requestedFaction, string requestedLegion);

@@ -1,6 +1,7 @@
 /// <summary>
 /// A platform's push notification service.
 /// </summary>
-public interface NotificationInterface {
+public interface NotificationInterface
+{
 	void Initialize(string applicationID, string clientKey);
 }

@@ -1,5 +1,6 @@
 /// <summary>
 /// A talent the player assigns to a creature.
 /// </summary>
-public class PlayerTalent {
+public class PlayerTalent
+{
 }

@@ -3,8 +3,10 @@ using UnityEngine;
 /// <summary>
 /// Where projectiles and effects aimed at a map object land.
 /// </summary>
-public class ProjectileTarget : MonoBehaviour {
-	public Transform MyTransform {
+public class ProjectileTarget : MonoBehaviour
+{
+	public Transform MyTransform
+	{
 		get { return transform; }
 	}
 }

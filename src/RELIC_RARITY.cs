@@ -1,7 +1,8 @@
 /// <summary>
 /// How rare a relic is; None for no relic.
 /// </summary>
-public enum RELIC_RARITY {
+public enum RELIC_RARITY
+{
 	None,
 	Common,
 	Rare,

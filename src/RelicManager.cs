@@ -5,18 +5,21 @@ using UnityEngine;
 /// <summary>
 /// The relics each team brought into the battle; RelicSetVersion changes whenever they do.
 /// </summary>
-public class RelicManager : MonoBehaviour {
+public class RelicManager : MonoBehaviour
+{
 	public static RelicManager Instance { get; private set; }
 
 	public int RelicSetVersion { get; private set; }
 
 	readonly Dictionary<int, List<RelicInfo>> relicsInPlay = new Dictionary<int, List<RelicInfo>>();
 
-	void Awake() {
+	void Awake()
+	{
 		Instance = this;
 	}
 
-	public void SetRelicsInPlay(int team, List<RelicInfo> relics) {
+	public void SetRelicsInPlay(int team, List<RelicInfo> relics)
+	{
 		relicsInPlay[team] = relics;
 		RelicSetVersion++;
 	}
@@ -25,9 +28,11 @@ public class RelicManager : MonoBehaviour {
 	/// baseAmount plus the bonuses of either implementation type (the second unless NONE) on the team's
 	/// relics equipped to the unit's slot that target the unit's type, one of its tags, or every unit.
 	/// </summary>
-	public static int GetTotalBonuses(int baseAmount, string unitType, List<string> tags, int slot, RelicImplementationType type, RelicImplementationType alsoType, int team) {
+	public static int GetTotalBonuses(int baseAmount, string unitType, List<string> tags, int slot, RelicImplementationType type, RelicImplementationType alsoType, int team)
+	{
 		List<RelicInfo> relics;
-		if (Instance == null || !Instance.relicsInPlay.TryGetValue(team, out relics)) {
+		if (Instance == null || !Instance.relicsInPlay.TryGetValue(team, out relics))
+		{
 			return baseAmount;
 		}
 		return baseAmount + relics.Where(r => r.slot == slot).SelectMany(r => r.bonuses)

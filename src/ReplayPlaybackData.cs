@@ -1,5 +1,6 @@
 /// <summary>
 /// A recorded battle for replay.
 /// </summary>
-public class ReplayPlaybackData {
+public class ReplayPlaybackData
+{
 }

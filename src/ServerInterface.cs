@@ -4,12 +4,14 @@ using System;
 /// Hands the game's requests to the server, and applies what the server applied to the client's copy of
 /// the player's state, telling its listeners.
 /// </summary>
-public class ServerInterface {
+public class ServerInterface
+{
 	public static ServerInterface Instance { get; private set; }
 
 	readonly GameServer server;
 
-	public ServerInterface(GameServer server) {
+	public ServerInterface(GameServer server)
+	{
 		this.server = server;
 		server.ActionApplied += OnActionApplied;
 		Instance = this;
@@ -17,19 +19,23 @@ public class ServerInterface {
 
 	public DateTime ServerTime { get { return server.Now; } }
 
-	public PlayerStateData GetPlayerState() {
+	public PlayerStateData GetPlayerState()
+	{
 		return server.GetPlayerState();
 	}
 
-	public SavedPlacementData GetZoneState(string zoneStateID) {
+	public SavedPlacementData GetZoneState(string zoneStateID)
+	{
 		return server.GetZoneState(zoneStateID);
 	}
 
-	public void Execute(ServerAction action) {
+	public void Execute(ServerAction action)
+	{
 		server.Execute(action);
 	}
 
-	public void RedeemPromoCode(string code, Action onSuccess, Action<string> onFail) {
+	public void RedeemPromoCode(string code, Action onSuccess, Action<string> onFail)
+	{
 		server.RedeemPromoCode(code, onSuccess, onFail);
 	}
 
@@ -37,9 +43,11 @@ public class ServerInterface {
 	/// Enhances a relic by consuming another; the server decides the result, and the client's inventory
 	/// takes the relic it returns.
 	/// </summary>
-	public void EnhanceRelic(RelicInfo target, RelicInfo sacrifice, int bonusIndex, Action<RelicEnhancingResultServerResponse> onSuccess, Action<ServerRequest, Error> onFailure) {
+	public void EnhanceRelic(RelicInfo target, RelicInfo sacrifice, int bonusIndex, Action<RelicEnhancingResultServerResponse> onSuccess, Action<ServerRequest, Error> onFailure)
+	{
 		var request = new ServerRequest { name = "EnhanceRelic" };
-		server.EnhanceRelic(target._id, sacrifice._id, bonusIndex, response => {
+		server.EnhanceRelic(target._id, sacrifice._id, bonusIndex, response =>
+		{
 			PlayerStateData data = PlayerStateManager.Instance.Data;
 			data.config.relics.RemoveAll(r => r._id == sacrifice._id);
 			data.config.relics[data.config.relics.FindIndex(r => r._id == target._id)] = response.resultingRelic;
@@ -48,13 +56,17 @@ public class ServerInterface {
 		}, message => onFailure(request, new Error { message = message }));
 	}
 
-	void OnActionApplied(ServerAction action) {
+	void OnActionApplied(ServerAction action)
+	{
 		PlayerStateData data = PlayerStateManager.Instance.Data;
-		if (action.ZoneStateID == null) {
+		if (action.ZoneStateID == null)
+		{
 			action.Apply(data, data.config.player_base.buildings, ServerTime);
 			action.OnApplied();
 			data.NotifyListeners();
-		} else {
+		}
+		else
+		{
 			action.Apply(data, BaseLoader.Instance.LastSavedPlacementData, ServerTime);
 			action.OnApplied();
 		}

@@ -1,6 +1,7 @@
 /// <summary>
 /// A request that was sent to the server.
 /// </summary>
-public class ServerRequest {
+public class ServerRequest
+{
 	public string name;
 }

@@ -3,10 +3,12 @@ using UnityEngine;
 /// <summary>
 /// A kind of shard, the currency relics trade for.
 /// </summary>
-public class ShardData {
+public class ShardData
+{
 	public string icon;
 
-	public Texture2D GetIcon() {
+	public Texture2D GetIcon()
+	{
 		return ResourceManager.Load<Texture2D>("Icons/Shards/" + icon);
 	}
 }

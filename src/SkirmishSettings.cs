@@ -1,5 +1,6 @@
 /// <summary>
 /// The settings of a skirmish battle.
 /// </summary>
-public class SkirmishSettings {
+public class SkirmishSettings
+{
 }

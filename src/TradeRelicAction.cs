@@ -3,16 +3,20 @@ using System;
 /// <summary>
 /// Trades a relic for its shard value.
 /// </summary>
-public class TradeRelicAction : ServerAction {
+public class TradeRelicAction : ServerAction
+{
 	readonly string relicId;
 
-	public TradeRelicAction(RelicInfo relic) {
+	public TradeRelicAction(RelicInfo relic)
+	{
 		relicId = relic._id;
 	}
 
-	public override bool Apply(PlayerStateData player, SavedPlacementData placements, DateTime serverTime) {
+	public override bool Apply(PlayerStateData player, SavedPlacementData placements, DateTime serverTime)
+	{
 		RelicInfo relic = player.config.relics.Find(r => r._id == relicId);
-		if (relic == null) {
+		if (relic == null)
+		{
 			return false;
 		}
 		Pair<ShardTypes, int> value = GameDataManager.Instance.getSaleValueForRelic(relic);
@@ -23,7 +27,8 @@ public class TradeRelicAction : ServerAction {
 		return true;
 	}
 
-	public override string ToString() {
+	public override string ToString()
+	{
 		return "TradeRelicAction " + relicId;
 	}
 }

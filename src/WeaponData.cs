@@ -1,7 +1,8 @@
 /// <summary>
 /// A unit's weapon.
 /// </summary>
-public class WeaponData {
+public class WeaponData
+{
 	public int damagePerShot;
 	public int critChance;
 }

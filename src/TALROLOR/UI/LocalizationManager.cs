@@ -3,12 +3,14 @@ using System.IO;
 using Newtonsoft.Json;
 using UnityEngine;
 
-namespace TALROLOR.UI {
+namespace TALROLOR.UI
+{
 	/// <summary>
 	/// The texts of the current language (PlayerPrefs "Language", english by default), from
 	/// Assets/Data/Localization/LANGUAGE.json. A key without a text shows as the key.
 	/// </summary>
-	public class LocalizationManager : MonoBehaviour {
+	public class LocalizationManager : MonoBehaviour
+	{
 		public const string FOLDER = "Assets/Data/Localization";
 
 		public static LocalizationManager Instance { get; private set; }
@@ -17,13 +19,15 @@ namespace TALROLOR.UI {
 
 		Dictionary<string, string> texts;
 
-		void Awake() {
+		void Awake()
+		{
 			Instance = this;
 			CurrentLanguage = PlayerPrefs.GetString("Language", "english");
 			texts = JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(Path.Combine(FOLDER, CurrentLanguage + ".json")));
 		}
 
-		public string GetText(string key) {
+		public string GetText(string key)
+		{
 			string text;
 			return key != null && texts.TryGetValue(key, out text) ? text : key;
 		}
@@ -31,8 +35,10 @@ namespace TALROLOR.UI {
 		/// <summary>
 		/// With warnIfMissing, a key without a text is logged.
 		/// </summary>
-		public string GetText(string key, bool warnIfMissing) {
-			if (warnIfMissing && (key == null || !texts.ContainsKey(key))) {
+		public string GetText(string key, bool warnIfMissing)
+		{
+			if (warnIfMissing && (key == null || !texts.ContainsKey(key)))
+			{
 				Debug.LogWarning("No " + CurrentLanguage + " text for " + key);
 			}
 			return GetText(key);

@@ -1,7 +1,9 @@
-namespace TALROLOR.UI {
+namespace TALROLOR.UI
+{
 	/// <summary>
 	/// The button the UI handlers are written for.
 	/// </summary>
-	public class UIButton : UIButtonBasic {
+	public class UIButton : UIButtonBasic
+	{
 	}
 }
