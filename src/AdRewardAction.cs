@@ -20,7 +20,7 @@ public class AdRewardAction : ServerAction
 		if (adType == UnityAdType.speedUpResearch)
 		{
 			ResearchState research = player.config.research;
-			return research != null && research.startTime.AddSeconds(research.duration) > serverTime;
+			return research != null && research.IsRunningAt(serverTime);
 		}
 		BuildingState state = placements.GetBuildingState(guid);
 		return adType == UnityAdType.speedUpBuildings && state != null && (state.actionType == BuildingActionType.Constructing || state.actionType == BuildingActionType.Upgrading);

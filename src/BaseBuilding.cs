@@ -95,7 +95,7 @@ public class BaseBuilding : Building, ISelectable {
 			return;
 		}
 		if (progressBar == null) {
-			progressBar = ComplexGuiUtilities.InstantiateGameObject<ProgressBar>(ResourceManager.Load<GameObject>(PROGRESS_BAR_VIEW));
+			progressBar = ComplexGuiUtilities.createGameObjectAndGetComponent<ProgressBar>(PROGRESS_BAR_VIEW);
 			progressBar.transform.SetParent(transform, false);
 			progressBar.transform.localPosition = new Vector3((ourData.length - 1) / 2f, 2, (ourData.width - 1) / 2f);
 		}

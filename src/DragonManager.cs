@@ -54,10 +54,10 @@ public class DragonManager : MonoBehaviour {
 	}
 
 	void OnTouchEnded(TouchTracker.TouchTrackingEventData data, ref LayerMask fingerMask) {
-		if (data.fingerId == finger && CurrentlyDraggingBuilding != null) {
-			EndDrag();
-		}
 		if (data.fingerId == finger) {
+			if (CurrentlyDraggingBuilding != null) {
+				EndDrag();
+			}
 			pressed = null;
 		}
 	}

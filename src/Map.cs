@@ -129,13 +129,10 @@ public class Map : MonoBehaviour {
 		for (int range = 0; range <= SEARCH_RANGE; range++) {
 			IntVector2 best = pos;
 			int bestDistance = int.MaxValue;
-			for (int dx = -range; dx <= range; dx++) {
-				for (int dy = -range; dy <= range; dy++) {
-					var offset = new IntVector2(dx, dy);
-					if (System.Math.Max(System.Math.Abs(dx), System.Math.Abs(dy)) == range && offset.SqrMagnitude < bestDistance && CanBuildingFit(pos + offset, data, null)) {
-						best = pos + offset;
-						bestDistance = offset.SqrMagnitude;
-					}
+			foreach (IntVector2 offset in MapHelper.GetPointsAtRange(range)) {
+				if (offset.SqrMagnitude < bestDistance && CanBuildingFit(pos + offset, data, null)) {
+					best = pos + offset;
+					bestDistance = offset.SqrMagnitude;
 				}
 			}
 			if (bestDistance < int.MaxValue) {

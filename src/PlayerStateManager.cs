@@ -31,7 +31,7 @@ public class PlayerStateManager : MonoBehaviour {
 
 	public bool IsResearching() {
 		ResearchState research = Data.config.research;
-		return research != null && research.startTime.AddSeconds(research.duration) > ServerInterface.Instance.ServerTime;
+		return research != null && research.IsRunningAt(ServerInterface.Instance.ServerTime);
 	}
 
 	public void ReduceResearchTime(TimeSpan cut) {

@@ -10,4 +10,8 @@ public class ResearchState {
 	/// Seconds the research takes.
 	/// </summary>
 	public int duration;
+
+	public bool IsRunningAt(DateTime time) {
+		return startTime.AddSeconds(duration) > time;
+	}
 }

@@ -59,16 +59,11 @@ public class ServerInterface
 	void OnActionApplied(ServerAction action)
 	{
 		PlayerStateData data = PlayerStateManager.Instance.Data;
+		action.Apply(data, action.ZoneStateID == null ? data.config.player_base.buildings : BaseLoader.Instance.LastSavedPlacementData, ServerTime);
+		action.OnApplied();
 		if (action.ZoneStateID == null)
 		{
-			action.Apply(data, data.config.player_base.buildings, ServerTime);
-			action.OnApplied();
 			data.NotifyListeners();
-		}
-		else
-		{
-			action.Apply(data, BaseLoader.Instance.LastSavedPlacementData, ServerTime);
-			action.OnApplied();
 		}
 	}
 }
