@@ -102,14 +102,14 @@ public class ArchmagosController : CreatureController
 			if (skullTargets[i] != null)
 			{
 				// The target is dead or full, so the skull returns. It stays busy for the trip:
-				// max(1, round(dist*4 / (skullSpeed/16))). For example, dist 10 and speed 32 give
-				// 40/2 = 20 steps.
+				// max(1, round(dist*4*16 / skullSpeed)), the speed being in sixteenths. For example,
+				// dist 10 and speed 32 give 640/32 = 20 steps.
 				if (skullTargets[i].DamageReceiver.IsDead || skullTargets[i].DamageReceiver.IsAtMaxHealth())
 				{
 					skullController.Return(i);
 					int dist = Mathi.SquareRoot ( MyMapObject.SquaredDistanceToTarget(skullTargets[i]) );
 
-					int steps = Mathi.Max ( 1, Mathi.divRound(dist * 4, skullSpeed/16) );
+					int steps = Mathi.Max ( 1, Mathi.divRound(dist * 4 * 16, skullSpeed) );
 					skullStepsUntilArrival[i] = steps;
 					SkullController.RemoveSkullTarget(skullTargets[i]);
 					skullTargets[i] = null;
@@ -281,7 +281,7 @@ public class ArchmagosController : CreatureController
 	
 				int dist = Mathi.SquareRoot ( MyMapObject.SquaredDistanceToTarget(skullTargets[i]) );
 
-				int steps = Mathi.Max ( 1, Mathi.divRound(dist * 4, skullSpeed/16) );
+				int steps = Mathi.Max ( 1, Mathi.divRound(dist * 4 * 16, skullSpeed) );
 				skullStepsUntilArrival[i] = steps;
 				
 				// Removing the pick keeps two skulls from taking the same target in one pass.

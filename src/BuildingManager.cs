@@ -172,6 +172,7 @@ abstract public class BuildingManager : MonoBehaviour, IPlayerStateChangedListen
 	}
 
 	private void OnEnable() {
+		Instance = this;
 		TALROLOR.UI.UIPopupManager.Instance.AddListener(this);
 
 		if (null != PlayerStateManager.Instance && null != PlayerStateManager.Instance.Data) {
@@ -200,7 +201,7 @@ abstract public class BuildingManager : MonoBehaviour, IPlayerStateChangedListen
 			UIPopupManager.Instance.RemoveListener(this);
 		}
 
-		// Instance is cleared on disable, so it reads null until the next Awake.
+		// Instance is cleared on disable, so it reads null until the manager is enabled again.
 		Instance = null;
 	}
 
@@ -925,13 +926,14 @@ public class BuildingManagerResource : BuildingManager {
 
 						badBuildings.Add(building.State);
 					}
+					break;
 				}
 			}
 		}
 
 		// Removal happens after both loops because RemoveBuilding changes buildings, which is
-		// still being enumerated above. A building that overlaps several others is queued more
-		// than once, and later RemoveBuilding calls for it return false.
+		// still being enumerated above. A building that overlaps several others is moved or
+		// queued once.
 		foreach (var badBuilding in badBuildings) {
 			RemoveBuilding(badBuilding);
 		}

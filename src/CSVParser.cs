@@ -143,8 +143,8 @@ public class CSVParser
 				}
 				else if (propInfo.FieldType == typeof(float))
 				{
-					// Uses the current culture, so "1.5" can fail on locales with a decimal comma.
-					propInfo.SetValue(ob, float.Parse(val));
+					// The decimal point is read the same on every locale.
+					propInfo.SetValue(ob, float.Parse(val, CultureInfo.InvariantCulture));
 				}
                 else if (propInfo.FieldType == typeof(bool))
                 {

@@ -130,7 +130,7 @@ public abstract class SpellBase : MonoBehaviour
 
 			if (shieldIntersectionPoint != null)
 			{
-				ObjectEffects.PlayShieldImpactEffects(shieldIntersectionPoint.Value, heroCC.IsFlying);
+				ObjectEffects.PlayShieldImpactEffects(shieldIntersectionPoint.Value, heroCC != null && heroCC.IsFlying);
 			}
 		}
 	}

@@ -275,9 +275,9 @@ public class ForgeEnhancingRelicsController : MonoBehaviour
 			UpdateDisplay();
 			break;
 		case ForgeEnhancingRelicsControllerState.ENHANCE_SELECTED:
-			// Taps on the relic already being previewed, or the one already locked in as the
-			// sacrifice, are ignored so its popup is not reopened.
-			if ((curConsumingItemController != null && tappedItemController.OurRelic._id == curConsumingItemController.OurRelic._id) || curLockedInConsumingItemController != null && tappedItemController.OurRelic._id == curLockedInConsumingItemController.OurRelic._id)
+			// Taps on an empty or locked slot, on the relic already being previewed, or on the one
+			// already locked in as the sacrifice, are ignored so its popup is not reopened.
+			if (tappedItemController.OurRelic == null || (curConsumingItemController != null && tappedItemController.OurRelic._id == curConsumingItemController.OurRelic._id) || curLockedInConsumingItemController != null && tappedItemController.OurRelic._id == curLockedInConsumingItemController.OurRelic._id)
 			{
 				break;
 			}

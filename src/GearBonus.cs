@@ -74,9 +74,8 @@ public class GearBonus
 	public int GetEffectForLevel(int gearLevel)
 	{
 		int returnValue = 0;
-		// Requires an attack effect. A plain modifier bonus has a null attackEffect and will throw
-		// here once it is available.
-		if(this.resistance == null) 
+		// Requires an attack effect; any other bonus logs and gives 0.
+		if(this.attackEffect != null) 
 		{
 			if(IsBonusAvailable(gearLevel))
 			{
@@ -91,9 +90,8 @@ public class GearBonus
 	public int GetResistanceForLevel(int gearLevel)
 	{
 		int returnValue = 0;
-		// Requires a resistance; a plain modifier bonus has a null one and will throw once
-		// available.
-		if(this.attackEffect == null) 
+		// Requires a resistance; any other bonus logs and gives 0.
+		if(this.resistance != null) 
 		{
 			if(IsBonusAvailable(gearLevel))
 			{
@@ -106,34 +104,34 @@ public class GearBonus
 	}
 
 	/// <summary>
-	/// When the next level is higher, the green part shows the gain. Values are read without a
-	/// level, so the gain always shows as 0.
+	/// The value at gearLevel; when the next level is higher, the green part shows the gain at
+	/// nextGearLevel.
 	/// </summary>
 	public string GetBonusStringForLevel(int gearLevel, int nextGearLevel)
 	{
 		if(resistance != null)
 		{
-			int value = resistance.GetValue();
+			int value = GetResistanceForLevel(gearLevel);
 			if(nextGearLevel > gearLevel) 
 			{
-				return string.Format("{0}<color=green> + {1} %</color>", value, resistance.GetValue() - value);
+				return string.Format("{0}<color=green> + {1} %</color>", value, GetResistanceForLevel(nextGearLevel) - value);
 			}
 			return string.Format("+{0}%", value);
 		}
 		if(this.attackEffect != null)
 		{
-			int value = attackEffect.GetValue();
+			int value = GetEffectForLevel(gearLevel);
 			if(nextGearLevel > gearLevel)
 			{
-				return string.Format("{0}<color=green> + {1} %</color>", value, attackEffect.GetValue() - value);
+				return string.Format("{0}<color=green> + {1} %</color>", value, GetEffectForLevel(nextGearLevel) - value);
 			}
 			return string.Format("+{0}%", value);
 		}
 
-		int tmp = this.modifier; 
+		int tmp = GetModifierForLevel(gearLevel); 
 		if(nextGearLevel > gearLevel)
 		{
-			return string.Format("{0}<color=green> + {1}</color>", tmp, this.modifier - tmp);
+			return string.Format("{0}<color=green> + {1}</color>", tmp, GetModifierForLevel(nextGearLevel) - tmp);
 		}
 		return string.Format("+{0}", tmp);
 	}

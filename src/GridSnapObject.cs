@@ -85,12 +85,12 @@ public abstract class GridSnapObject : MonoBehaviour
     public bool Overlaps(GridSnapObject other)
     {
         // Each of this object's cells is tested against the other's footprint, starting from the
-        // unrounded corner. A zero length or width never overlaps.
+        // rounded corner. A zero length or width never overlaps.
         for (int i = 0; i < length; ++i)
         {
             for (int j = 0; j < width; ++j)
             {
-                if (other.CoversPoint(topCornerPos + new Vector2(i, j)))
+                if (other.CoversPoint(TopCornerPos + new Vector2(i, j)))
                 {
                     return true;
                 }

@@ -184,7 +184,7 @@ public class ProgressBar : BuildingTag
 			{
 				ServerInterface.Instance.Execute(new AdRewardAction(localAdType, this.currentState.objectGUID));
 				
-				MainUI.GetInstance().PlayVideoCompleteNotice(string.Format(LocalizationManager.Instance.GetText("KEY_Build_timer_reduced!_Next_in:_{0}", true), GameDataManager.Instance.ConvertTimeToString(SuperSonicAdsManager.Instance.GetCooldownTimeForAdType(UnityAdType.speedUpBuildings))), null);
+				MainUI.GetInstance().PlayVideoCompleteNotice(string.Format(LocalizationManager.Instance.GetText("KEY_Build_timer_reduced!_Next_in:_{0}", true), GameDataManager.Instance.ConvertTimeToString(SuperSonicAdsManager.Instance.GetCooldownTimeForAdType(localAdType))), null);
 				// Unity's null check covers a progress bar destroyed before the ad finished.
 				if(this != null && this.adSpeedUpButton != null)
 				{

@@ -62,8 +62,10 @@ public class PushNotificationManager : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		// Clears the static reference even when this component is not the registered instance.
-		instance = null;
+		// Only the registered instance clears the static reference.
+		if(instance == this) {
+			instance = null;
+		}
 	}
 
 	public void Init()

@@ -157,10 +157,10 @@ public class TouchTracker : MonoBehaviour
             Touch toSort = Input.GetTouch(i);
             int fingerId = toSort.fingerId;
             Vector2 screenPosition = toSort.position;
-            // Only Ended stops tracking; Moved, Stationary and Canceled are all handled as an
-            // ongoing touch.
+            // Ended and Canceled stop tracking; Moved and Stationary are handled as an ongoing
+            // touch.
             bool phaseBegan = toSort.phase == TouchPhase.Began;
-            bool phaseEnded = toSort.phase == TouchPhase.Ended;
+            bool phaseEnded = toSort.phase == TouchPhase.Ended || toSort.phase == TouchPhase.Canceled;
 
             ProcessFinger(fingerId, screenPosition, phaseBegan, phaseEnded);
         }

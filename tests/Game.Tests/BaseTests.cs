@@ -28,6 +28,10 @@ namespace Game.Tests
 		[Fact]
 		public void AnotherStateChangeAddsNoBuildersAndRemovesUnsavedObjects()
 		{
+			BuildingManager manager = BuildingManager.Instance;
+			manager.enabled = false;
+			manager.enabled = true;
+			Assert.Same(manager, BuildingManager.Instance);
 			BuildingState turret = PlayerStateManager.Instance.Data.config.player_base.buildings.GetBuildingState("turret");
 			PlayerStateManager.Instance.Data.config.player_base.buildings.RemoveBuildingState(turret);
 			PlayerStateManager.Instance.Data.NotifyListeners();

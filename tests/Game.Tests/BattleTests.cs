@@ -66,6 +66,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASkullSlowerThanOneSquareAStepArrivesAfterItsTravelTime()
+		{
+			Battle("P guardsman 0 21 20 100 0");
+			var creature = new Creature("archmagos", 1, "ultramarines", false);
+			creature.Definition.extraData = "1,12,8,5,100";
+			var archmagos = new GameObject("A");
+			archmagos.transform.position = new Vector3(20, 0, 20);
+			archmagos.AddComponent<ArchmagosController>().SetCreature(creature, 0, "rallyZone-0", new CreatureCompany { slot = 0 });
+			Steps(12);
+			Assert.Equal(100, Unit("P").Health);
+			Steps(1);
+			Assert.Equal(115, Unit("P").Health);
+		}
+
+		[Fact]
 		public void OneSkullATargetAndNoneForTheDeadOrTheUntagged()
 		{
 			Battle("A archmagos 0 20 20 800 0", "B archmagos 0 22 20 800 0", "P guardsman 0 21 20 100 0", "Dead guardsman 0 21 21 0 0", "V dreadnought 0 51 21 100 0", "M archmagosMedicae 0 50 20 800 0");

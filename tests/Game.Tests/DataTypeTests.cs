@@ -73,6 +73,18 @@ namespace Game.Tests
 			save.vertices.AddRange(new[] { new IntVector2(0, 0), new IntVector2(2, 0), new IntVector2(0, 2) });
 			triangle.ReInitialize(save);
 			Assert.Equal(new[] { new IntVector2(0, 0), new IntVector2(0, 1), new IntVector2(0, 2), new IntVector2(1, 0), new IntVector2(1, 1), new IntVector2(2, 0) }, triangle.AllPositions);
+
+			var fractional = new GameObject().AddComponent<Snap>();
+			var whole = new GameObject().AddComponent<Snap>();
+			fractional.length = fractional.width = whole.length = whole.width = 1;
+			fractional.TopCornerPos = new Vector2(2.6f, 3);
+			whole.TopCornerPos = new Vector2(3, 3);
+			Assert.True(fractional.Overlaps(whole));
+			Assert.True(whole.Overlaps(fractional));
+		}
+
+		class Snap : GridSnapObject
+		{
 		}
 
 		[Fact]

@@ -161,6 +161,7 @@ namespace Game.Tests
 			Items[1].SendMessage("OnClicked");
 			Transform infoBox = Items[1].transform.Find("Infobox_relicPedestal_UI");
 			Items[1].SendMessage("OnClicked");
+			Items[3].SendMessage("OnClicked");
 			Frames(1);
 			Assert.True(infoBox != null);
 			infoBox.Find("btn_confirm").SendMessage("OnClicked");

@@ -56,7 +56,10 @@ namespace Game.Tests
 			Touch(100, TouchPhase.Moved);
 			Touch(100, TouchPhase.Ended);
 			Touch(512, TouchPhase.Moved);
-			Assert.Equal(new[] { "Start 1 house", "Valid house", "Invalid False", "Invalid False", "End 1" }, events);
+			Touch(512, TouchPhase.Began);
+			Touch(512, TouchPhase.Canceled);
+			Touch(512, TouchPhase.Began);
+			Assert.Equal(new[] { "Start 1 house", "Valid house", "Invalid False", "Invalid False", "End 1", "Start 1 house", "Valid house", "End 1", "Start 1 house" }, events);
 		}
 
 		[Fact]

@@ -69,6 +69,9 @@ namespace Game.Tests
 			Assert.NotNull(managers.GetComponent<AndroidNotificationService>());
 			Assert.Contains("english", ParseAndroid.subscribedChannels);
 			Assert.Contains("[Log] Parse: device subscribed to channel english", Log);
+			Object.Destroy(new GameObject().AddComponent<PushNotificationManager>().gameObject);
+			Frames(1);
+			Assert.Same(managers.GetComponent<PushNotificationManager>(), PushNotificationManager.Instance);
 		}
 	}
 }
