@@ -50,27 +50,27 @@ public class BattleReport
 		{
 			deploymentRecords.Add(new List<UnitInfo>());
 		}
-		for (int j = 0; j < teamCount; j++)
+		for (int i = 0; i < teamCount; i++)
 		{
 			deathRecords.Add(new List<UnitInfo>());
 		}
-		for (int k = 0; k < teamCount; k++)
+		for (int i = 0; i < teamCount; i++)
 		{
 			resurrectionRecords.Add(new List<UnitInfo>());
 		}
-		for (int l = 0; l < teamCount; l++)
+		for (int i = 0; i < teamCount; i++)
 		{
 			deathBlows.Add(new List<UnitDeathBlow>());
 		}
-		for (int m = 0; m < teamCount; m++)
+		for (int i = 0; i < teamCount; i++)
 		{
 			abilityCounts.Add(new Dictionary<string, int>());
 		}
-		for (int n = 0; n < teamCount; n++)
+		for (int i = 0; i < teamCount; i++)
 		{
 			pointsAccrued.Add(0);
 		}
-		for (int num = 0; num < teamCount; num++)
+		for (int i = 0; i < teamCount; i++)
 		{
 			energyRemaining.Add(0);
 		}

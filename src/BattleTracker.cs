@@ -57,12 +57,12 @@ public class BattleTracker
 	/// </summary>
 	public int GetTroopsKilled(int team)
 	{
-		int num = 0;
+		int killed = 0;
 		for (int i = 0; i < reportInProgress.deathRecords[team].Count; i++)
 		{
-			num += reportInProgress.deathRecords[team][i].units;
+			killed += reportInProgress.deathRecords[team][i].units;
 		}
-		return num;
+		return killed;
 	}
 
 	public void TroopKilled(int team, CombatUnitData data, string rallyZoneGUID, int count)

@@ -133,18 +133,18 @@ abstract public class BuildingManager : MonoBehaviour, IPlayerStateChangedListen
 	/// already exist.
 	/// </summary>
 	protected virtual void Awake() {
-		InitializationToMove();
+		LoadSounds();
 		Instance = this;
 		myTransform = transform;
-		rallyZonePreviewer = ( object ) FindObjectOfType( typeof( RallyZoneRubbleController ) ) as RallyZoneRubbleController;
+		rallyZonePreviewer = FindObjectOfType( typeof( RallyZoneRubbleController ) ) as RallyZoneRubbleController;
 	}
 
-	static void InitializationToMove() {
-		string soundsToLoad1 = GameDataManager.Instance.stringConstants["SOUNDS_CONSTS_TO_LOAD_FOR_BASE_BUILDING"];
-		string soundsToLoad3 = GameDataManager.Instance.stringConstants["SOUNDS_CONSTS_TO_LOAD_FOR_FORGE"];
+	static void LoadSounds() {
+		string baseBuildingSounds = GameDataManager.Instance.stringConstants["SOUNDS_CONSTS_TO_LOAD_FOR_BASE_BUILDING"];
+		string forgeSounds = GameDataManager.Instance.stringConstants["SOUNDS_CONSTS_TO_LOAD_FOR_FORGE"];
 
-		SoundManager.Instance.LoadCommonSounds(soundsToLoad1);
-		SoundManager.Instance.LoadCommonSounds(soundsToLoad3);
+		SoundManager.Instance.LoadCommonSounds(baseBuildingSounds);
+		SoundManager.Instance.LoadCommonSounds(forgeSounds);
 		SoundManager.Instance.LoadTapConstants();
 	}
 
@@ -176,9 +176,7 @@ abstract public class BuildingManager : MonoBehaviour, IPlayerStateChangedListen
 		TALROLOR.UI.UIPopupManager.Instance.AddListener(this);
 
 		if (null != PlayerStateManager.Instance && null != PlayerStateManager.Instance.Data) {
-			if (null != PlayerStateManager.Instance && null != PlayerStateManager.Instance.Data) {
-				PlayerStateManager.Instance.Data.AddListener(this);
-			}
+			PlayerStateManager.Instance.Data.AddListener(this);
 			// FinishedLoading is only subscribed when player state exists. OnDisable unsubscribes
 			// under the same condition.
 			BaseLoader.Instance.FinishedLoading += OnBuildingsUpdated;
@@ -189,9 +187,7 @@ abstract public class BuildingManager : MonoBehaviour, IPlayerStateChangedListen
 
 	private void OnDisable() {
 		if (null != PlayerStateManager.Instance && null != PlayerStateManager.Instance.Data) {
-			if (null != PlayerStateManager.Instance && null != PlayerStateManager.Instance.Data) {
-				PlayerStateManager.Instance.Data.RemoveListener(this);
-			}
+			PlayerStateManager.Instance.Data.RemoveListener(this);
 			if (null != BaseLoader.Instance) {
 				BaseLoader.Instance.FinishedLoading -= OnBuildingsUpdated;
 			}
@@ -219,13 +215,13 @@ abstract public class BuildingManager : MonoBehaviour, IPlayerStateChangedListen
 
 	private void displayBaseDestroyedMessage() {
 		if (PlayerStateManager.Instance.Data.hasBeenDestroyedSinceLastLogin(lastPlayerBaseLoadTime)) {
-			StartCoroutine(WaitThenDisplayMesage("We have been destroyed by a superior force!"));
+			StartCoroutine(WaitThenDisplayMessage("We have been destroyed by a superior force!"));
 		} else if (PlayerStateManager.Instance.Data.hasBeenAttackedSinceLastLogin(lastPlayerBaseLoadTime)) {
-			StartCoroutine(WaitThenDisplayMesage("We repelled an attack from a worthless adversary!"));
+			StartCoroutine(WaitThenDisplayMessage("We repelled an attack from a worthless adversary!"));
 		}
 	}
 
-	private IEnumerator WaitThenDisplayMesage(string message) {
+	private IEnumerator WaitThenDisplayMessage(string message) {
 		yield return new WaitForSeconds(3);
 		MainUI.GetInstance().DisplayError(this, message, Color.white);
 	}

@@ -116,80 +116,80 @@ public class CSVParser
 		else
 		{
 			// Only public instance fields are found; properties are ignored.
-			FieldInfo propInfo = obType.GetField(name);
+			FieldInfo fieldInfo = obType.GetField(name);
 
 			try {
-                if (propInfo == null)
+                if (fieldInfo == null)
                 {
                     Debug.LogError(string.Format("Class {0} is missing field '{1}' or parsing method '{1}FromString'", obType.ToString(), name));
                 }
-                else if (propInfo.FieldType == typeof(string))
+                else if (fieldInfo.FieldType == typeof(string))
                 {
-                    propInfo.SetValue(ob, val);
+                    fieldInfo.SetValue(ob, val);
                 }
-				else if (propInfo.FieldType == typeof(int))
+				else if (fieldInfo.FieldType == typeof(int))
 				{
 					// int.Parse uses the current culture. A bad value is caught below, logged, and
 					// the field keeps its default.
-					propInfo.SetValue(ob, int.Parse(val));
+					fieldInfo.SetValue(ob, int.Parse(val));
 				}
-				else if (propInfo.FieldType == typeof(short))
+				else if (fieldInfo.FieldType == typeof(short))
 				{
-					propInfo.SetValue(ob, short.Parse(val));
+					fieldInfo.SetValue(ob, short.Parse(val));
 				}
-				else if (propInfo.FieldType == typeof(long))
+				else if (fieldInfo.FieldType == typeof(long))
 				{
-					propInfo.SetValue(ob, long.Parse(val));
+					fieldInfo.SetValue(ob, long.Parse(val));
 				}
-				else if (propInfo.FieldType == typeof(float))
+				else if (fieldInfo.FieldType == typeof(float))
 				{
 					// The decimal point is read the same on every locale.
-					propInfo.SetValue(ob, float.Parse(val, CultureInfo.InvariantCulture));
+					fieldInfo.SetValue(ob, float.Parse(val, CultureInfo.InvariantCulture));
 				}
-                else if (propInfo.FieldType == typeof(bool))
+                else if (fieldInfo.FieldType == typeof(bool))
                 {
-                    propInfo.SetValue(ob, bool.Parse(val));
+                    fieldInfo.SetValue(ob, bool.Parse(val));
                 }
-                else if (propInfo.FieldType == typeof(UnityEngine.Vector2)) 
+                else if (fieldInfo.FieldType == typeof(UnityEngine.Vector2)) 
                 {
-					propInfo.SetValue(ob, MathfExtensions.parseVector2FromString(val));
+					fieldInfo.SetValue(ob, MathfExtensions.parseVector2FromString(val));
                 }
-				else if (propInfo.FieldType == typeof(IntVector2))
+				else if (fieldInfo.FieldType == typeof(IntVector2))
 				{
-					propInfo.SetValue(ob, MathfExtensions.parseIntVector2FromString(val));
+					fieldInfo.SetValue(ob, MathfExtensions.parseIntVector2FromString(val));
 				}
-				else if (propInfo.FieldType == typeof(UnityEngine.Vector3))
+				else if (fieldInfo.FieldType == typeof(UnityEngine.Vector3))
 				{
-					propInfo.SetValue(ob, MathfExtensions.parseVector3FromString(val));
+					fieldInfo.SetValue(ob, MathfExtensions.parseVector3FromString(val));
 				}
-				else if (propInfo.FieldType == typeof(UnityEngine.Vector4))
+				else if (fieldInfo.FieldType == typeof(UnityEngine.Vector4))
 				{
-					propInfo.SetValue(ob, MathfExtensions.parseVector4FromString(val));
+					fieldInfo.SetValue(ob, MathfExtensions.parseVector4FromString(val));
 				}
-				else if (propInfo.FieldType == typeof(UnityEngine.Color))
+				else if (fieldInfo.FieldType == typeof(UnityEngine.Color))
 				{
-					propInfo.SetValue(ob, MathfExtensions.parseColorFromString(val));
+					fieldInfo.SetValue(ob, MathfExtensions.parseColorFromString(val));
 				}
-				else if (propInfo.FieldType == typeof(System.TimeSpan))
+				else if (fieldInfo.FieldType == typeof(System.TimeSpan))
 				{
 					// The cell holds whole seconds; negatives or fractions fail to parse.
-					propInfo.SetValue(ob, System.TimeSpan.FromSeconds(uint.Parse(val)));
+					fieldInfo.SetValue(ob, System.TimeSpan.FromSeconds(uint.Parse(val)));
 				}
-                else if (propInfo.FieldType == typeof(System.DateTime))
+                else if (fieldInfo.FieldType == typeof(System.DateTime))
                 {
                     // Values without a zone are read as UTC and stored as UTC.
-                    propInfo.SetValue(ob, System.DateTime.Parse(val, System.Globalization.CultureInfo.InvariantCulture,System.Globalization.DateTimeStyles.AssumeUniversal | System.Globalization.DateTimeStyles.AdjustToUniversal));
+                    fieldInfo.SetValue(ob, System.DateTime.Parse(val, System.Globalization.CultureInfo.InvariantCulture,System.Globalization.DateTimeStyles.AssumeUniversal | System.Globalization.DateTimeStyles.AdjustToUniversal));
                 }
-                else if (propInfo.FieldType.IsEnum)
+                else if (fieldInfo.FieldType.IsEnum)
                 {
 					try {
 						// Names are case-sensitive; a number string is also accepted.
-						propInfo.SetValue(ob, Enum.Parse(propInfo.FieldType, val));
+						fieldInfo.SetValue(ob, Enum.Parse(fieldInfo.FieldType, val));
 					} catch (Exception)
 					{
-						Debug.LogError("Trying to parse enum field: " + propInfo.Name + " value: " + val + " not found in the enum " + propInfo.FieldType.Name + " assigning default value instead.");
+						Debug.LogError("Trying to parse enum field: " + fieldInfo.Name + " value: " + val + " not found in the enum " + fieldInfo.FieldType.Name + " assigning default value instead.");
 						// Assigns the enum member whose value is 0.
-						propInfo.SetValue(ob, 0);
+						fieldInfo.SetValue(ob, 0);
 					}
                 }
 			} catch(Exception e) {

@@ -111,13 +111,13 @@ public class ForgeEnhancingRelicsController : MonoBehaviour
 				throw new System.Exception("Not sure how we got here but we tapped the buy more premium inventroy button when we area already at max");
 			}
 			int price = AccountManager.Instance.getNextPremiumRelicInventoryPrice();
-			ConfirmPopup confirmPoPup = ConfirmPopup.MakePopupAndSetSpendPremiumMode(TALROLOR.UI.LocalizationManager.Instance.GetText("Expand Relic Inventory?"), string.Format(TALROLOR.UI.LocalizationManager.Instance.GetText("Expand your Relic Inventory for {0} Machine Spirit. Continue?"), new TALROLOR.UI.LocalizedInteger(price)), price);
+			ConfirmPopup confirmPopup = ConfirmPopup.MakePopupAndSetSpendPremiumMode(TALROLOR.UI.LocalizationManager.Instance.GetText("Expand Relic Inventory?"), string.Format(TALROLOR.UI.LocalizationManager.Instance.GetText("Expand your Relic Inventory for {0} Machine Spirit. Continue?"), new TALROLOR.UI.LocalizedInteger(price)), price);
 			// The analytics event is sent for both YES and NO answers, with the balance read
 			// before any purchase.
-			confirmPoPup.Callback = delegate(TALROLOR.UI.UIPopupResult result)
+			confirmPopup.Callback = delegate(TALROLOR.UI.UIPopupResult result)
 			{
-				int machineSpiritPoints1 = PlayerStateManager.Instance.Data.config.machineSpiritPoints;
-				WHDAAnalyticsEventBuilder.SendPremiumCurrencyPromptEvent(PlayerStateManager.Instance.Data, new WHDAAnaltycs.PremiumCurrencySpendPrompt(price, "relic_inventory", "relic_inventory", machineSpiritPoints1, result == TALROLOR.UI.UIPopupResult.YES));
+				int machineSpiritPoints = PlayerStateManager.Instance.Data.config.machineSpiritPoints;
+				WHDAAnalyticsEventBuilder.SendPremiumCurrencyPromptEvent(PlayerStateManager.Instance.Data, new WHDAAnaltycs.PremiumCurrencySpendPrompt(price, "relic_inventory", "relic_inventory", machineSpiritPoints, result == TALROLOR.UI.UIPopupResult.YES));
 				if (result == TALROLOR.UI.UIPopupResult.YES)
 				{
 					// The price is checked again when the popup is answered, since the balance may
@@ -200,14 +200,14 @@ public class ForgeEnhancingRelicsController : MonoBehaviour
 		// subscribe them twice.
 		AccountManager.Instance.relicInventoryUpdated += Reactivate;
 		AccountManager.Instance.relicInventorySizeUpdated += InventorySizeUpdated;
-		scrollerItemPrefab = ResourceManager.Load("UI/Popups/_DynamicItems/forgeEnhance_item") as GameObject;
+		scrollerItemPrefab = ResourceManager.Load(INVENTORY_SCROLLER_PREFAB_LOCATION) as GameObject;
 	}
 
 	public void OnDestroy()
 	{
-		// Unity's overloaded == is used here, so a destroyed manager also skips the unsubscribe
+		// Unity's overloaded != is used here, so a destroyed manager also skips the unsubscribe
 		// during shutdown.
-		if (!(AccountManager.Instance == null))
+		if (AccountManager.Instance != null)
 		{
 			AccountManager.Instance.relicInventoryUpdated -= Reactivate;
 			AccountManager.Instance.relicInventorySizeUpdated -= InventorySizeUpdated;
@@ -237,7 +237,7 @@ public class ForgeEnhancingRelicsController : MonoBehaviour
 	/// Waits one frame so the scroller entries added by _InventoryUpdate exist before the toggle
 	/// group is rescanned and the first entry is clicked.
 	/// </summary>
-	private System.Collections.IEnumerator delayedAutoSelectFirstItem(bool val)
+	private System.Collections.IEnumerator delayedAutoSelectFirstItem(bool active)
 	{
 		yield return null;
 		System.Collections.Generic.List<RelicInfo> curRelics = AccountManager.Instance.GetTotalInventoryListSortedByRarity();
@@ -249,7 +249,7 @@ public class ForgeEnhancingRelicsController : MonoBehaviour
 			// are added before empty and locked slots.
 			ForgeScrollerItemTapped(lastScrollerItems[0]);
 			lastScrollerItems[0].SendMessage("OnClicked");
-			disableEmptyText(val);
+			disableEmptyText(active);
 		}
 	}
 
@@ -403,7 +403,7 @@ public class ForgeEnhancingRelicsController : MonoBehaviour
 		}
 		if (forgerAnimator.isActiveAndEnabled)
 		{
-			forgerAnimator.SetInteger("forgingState", (int)curState);
+			forgerAnimator.SetInteger(FORGER_ANIMATOR_PARAM, (int)curState);
 		}
 		// Trading needs an actual relic, so the trade button stays disabled for empty or locked
 		// slots.
@@ -418,16 +418,14 @@ public class ForgeEnhancingRelicsController : MonoBehaviour
 			}
 			EnhancingRelicNameTextField.SetOverrideText(string.Empty);
 			EnhancingRelicRarityTextField.SetOverrideText(string.Empty);
-            HighlightingRelicBonusDisplayController[] array = enhancingItemBonusDisplayHighlighters;
-			foreach (HighlightingRelicBonusDisplayController highlightingRelicBonusDisplayController in array)
+			foreach (HighlightingRelicBonusDisplayController highlighter in enhancingItemBonusDisplayHighlighters)
 			{
-				highlightingRelicBonusDisplayController.Init(null);
-				highlightingRelicBonusDisplayController.SetState(HighlightingRelicBonusDisplayController.HighlightingRelicBonusDisplayControllerState.NO_BOX);
+				highlighter.Init(null);
+				highlighter.SetState(HighlightingRelicBonusDisplayController.HighlightingRelicBonusDisplayControllerState.NO_BOX);
 			}
-			GameObject[] array2 = bonusSeparatorLines;
-			foreach (GameObject gameObject in array2)
+			foreach (GameObject separatorLine in bonusSeparatorLines)
 			{
-				gameObject.SetActive(false);
+				separatorLine.SetActive(false);
 			}
 		}
 		else
@@ -478,18 +476,18 @@ public class ForgeEnhancingRelicsController : MonoBehaviour
 		{
 			if (clampArmAnimator.isActiveAndEnabled)
 			{
-				clampArmAnimator.SetInteger("armState", 0);
+				clampArmAnimator.SetInteger(CLAMP_ARM_POSITION_PARAM, 0);
 			}
 		}
 		else if (clampArmAnimator.isActiveAndEnabled)
 		{
 			// Arm position 0 means rest, so bonus slot indexes are shifted up by one; the bonus at
 			// index 2 drives armState 3.
-			clampArmAnimator.SetInteger("armState", curSelectedRelicBonusToEnhance.OurIndex + 1);
+			clampArmAnimator.SetInteger(CLAMP_ARM_POSITION_PARAM, curSelectedRelicBonusToEnhance.OurIndex + 1);
 		}
 		if (clampArmAnimator.isActiveAndEnabled)
 		{
-			clampArmAnimator.SetBool("charge", curState == ForgeEnhancingRelicsControllerState.ENHANCE_COMPLETE && curSelectedRelicBonusToEnhance != null);
+			clampArmAnimator.SetBool(CLAMP_ARM_CHARGE_PARAM, curState == ForgeEnhancingRelicsControllerState.ENHANCE_COMPLETE && curSelectedRelicBonusToEnhance != null);
 		}
 		// The shard value is only shown in IDLE, when trading the current relic is the available
 		// action.
@@ -511,7 +509,7 @@ public class ForgeEnhancingRelicsController : MonoBehaviour
 			tradeButtonShardCountTextField.SetOverrideText(saleValueForRelic.b.ToString());
 		}
 		// The consumed relic's icon is cached until another sacrifice is locked in.
-		if (!(curLockedInConsumingItemController == null) && curLockedInConsumingItemController.OurRelic != null)
+		if (curLockedInConsumingItemController != null && curLockedInConsumingItemController.OurRelic != null)
 		{
 			if (loadedConsumingItemIcon == null)
 			{
@@ -534,15 +532,15 @@ public class ForgeEnhancingRelicsController : MonoBehaviour
 			case ForgeEnhancingResult.FAILURE:
 				if (clampArmAnimator.isActiveAndEnabled)
 				{
-					clampArmAnimator.SetInteger("armState", 0);
-					clampArmAnimator.SetBool("charge", false);
+					clampArmAnimator.SetInteger(CLAMP_ARM_POSITION_PARAM, 0);
+					clampArmAnimator.SetBool(CLAMP_ARM_CHARGE_PARAM, false);
 				}
 				break;
 			case ForgeEnhancingResult.SUCCESS:
 				if (clampArmAnimator.isActiveAndEnabled)
 				{
-					clampArmAnimator.SetInteger("armState", lastServerResponse.bonusImprovedIndex + 1);
-					clampArmAnimator.SetBool("charge", true);
+					clampArmAnimator.SetInteger(CLAMP_ARM_POSITION_PARAM, lastServerResponse.bonusImprovedIndex + 1);
+					clampArmAnimator.SetBool(CLAMP_ARM_CHARGE_PARAM, true);
 				}
 				// bonusImprovedIndex comes from the server and is used directly as an index into
 				// the highlighter array, so it has to fall within
@@ -550,10 +548,9 @@ public class ForgeEnhancingRelicsController : MonoBehaviour
 				enhancingItemBonusDisplayHighlighters[lastServerResponse.bonusImprovedIndex].SetState(HighlightingRelicBonusDisplayController.HighlightingRelicBonusDisplayControllerState.ENHANCED);
 				break;
 			case ForgeEnhancingResult.RARITY_INCREASE:
-                HighlightingRelicBonusDisplayController[] array = enhancingItemBonusDisplayHighlighters;
-				foreach (HighlightingRelicBonusDisplayController highlightingRelicBonusDisplayController2 in array)
+				foreach (HighlightingRelicBonusDisplayController highlighter in enhancingItemBonusDisplayHighlighters)
 				{
-					highlightingRelicBonusDisplayController2.SetState(HighlightingRelicBonusDisplayController.HighlightingRelicBonusDisplayControllerState.ENHANCED);
+					highlighter.SetState(HighlightingRelicBonusDisplayController.HighlightingRelicBonusDisplayControllerState.ENHANCED);
 				}
 				break;
 			case ForgeEnhancingResult.NONE:
@@ -596,29 +593,29 @@ public class ForgeEnhancingRelicsController : MonoBehaviour
 		yield return null;
 		foreach (RelicInfo curRelic in curRelics)
 		{
-			ForgeEnhancingScrollerItemController newScrollerItem2 = ComplexGuiUtilities.InstantiateGameObject<ForgeEnhancingScrollerItemController>(scrollerItemPrefab);
-			lastScrollerItems.Add(newScrollerItem2);
-			newScrollerItem2.OurRelic = curRelic;
-			newScrollerItem2.infoBoxPrefab = relicInfoBoxPrefab;
-			inventoryScroller.AddEntry(newScrollerItem2.gameObject);
+			ForgeEnhancingScrollerItemController newScrollerItem = ComplexGuiUtilities.InstantiateGameObject<ForgeEnhancingScrollerItemController>(scrollerItemPrefab);
+			lastScrollerItems.Add(newScrollerItem);
+			newScrollerItem.OurRelic = curRelic;
+			newScrollerItem.infoBoxPrefab = relicInfoBoxPrefab;
+			inventoryScroller.AddEntry(newScrollerItem.gameObject);
 			yield return null;
 		}
 		int numOpenInventorySpots = AccountManager.Instance.getNumOpenInventorySpots();
 		for (int j = 0; j < numOpenInventorySpots; j++)
 		{
-			ForgeEnhancingScrollerItemController newScrollerItem2 = ComplexGuiUtilities.InstantiateGameObject<ForgeEnhancingScrollerItemController>(scrollerItemPrefab);
-			lastScrollerItems.Add(newScrollerItem2);
-			newScrollerItem2.OurRelic = null;
-			inventoryScroller.AddEntry(newScrollerItem2.gameObject);
+			ForgeEnhancingScrollerItemController newScrollerItem = ComplexGuiUtilities.InstantiateGameObject<ForgeEnhancingScrollerItemController>(scrollerItemPrefab);
+			lastScrollerItems.Add(newScrollerItem);
+			newScrollerItem.OurRelic = null;
+			inventoryScroller.AddEntry(newScrollerItem.gameObject);
 			yield return null;
 		}
 		System.Collections.Generic.List<int> forgeLevelLockedInventorySlots = AccountManager.Instance.getForgeLevelsForRemainingInventorySpots();
 		foreach (int nextLevelLock in forgeLevelLockedInventorySlots)
 		{
-			ForgeEnhancingScrollerItemController newScrollerItem2 = ComplexGuiUtilities.InstantiateGameObject<ForgeEnhancingScrollerItemController>(scrollerItemPrefab);
-			lastScrollerItems.Add(newScrollerItem2);
-			newScrollerItem2.ForgeLevelUnlock = nextLevelLock;
-			inventoryScroller.AddEntry(newScrollerItem2.gameObject);
+			ForgeEnhancingScrollerItemController newScrollerItem = ComplexGuiUtilities.InstantiateGameObject<ForgeEnhancingScrollerItemController>(scrollerItemPrefab);
+			lastScrollerItems.Add(newScrollerItem);
+			newScrollerItem.ForgeLevelUnlock = nextLevelLock;
+			inventoryScroller.AddEntry(newScrollerItem.gameObject);
 			yield return null;
 		}
 		if (curRelics.Count >= 1)
@@ -627,10 +624,10 @@ public class ForgeEnhancingRelicsController : MonoBehaviour
 		}
 	}
 
-	private void disableEmptyText(bool val)
+	private void disableEmptyText(bool active)
 	{
-		forger.SetActive(val);
-		forgeEnhance.SetActive(val);
+		forger.SetActive(active);
+		forgeEnhance.SetActive(active);
 	}
 
 	private void InventorySizeUpdated(int newSize)

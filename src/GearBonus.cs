@@ -128,12 +128,12 @@ public class GearBonus
 			return string.Format("+{0}%", value);
 		}
 
-		int tmp = GetModifierForLevel(gearLevel); 
+		int modifierValue = GetModifierForLevel(gearLevel); 
 		if(nextGearLevel > gearLevel)
 		{
-			return string.Format("{0}<color=green> + {1}</color>", tmp, GetModifierForLevel(nextGearLevel) - tmp);
+			return string.Format("{0}<color=green> + {1}</color>", modifierValue, GetModifierForLevel(nextGearLevel) - modifierValue);
 		}
-		return string.Format("+{0}", tmp);
+		return string.Format("+{0}", modifierValue);
 	}
 
 	public Texture GetIcon()

@@ -8,7 +8,7 @@ public class LoadPrefabInPlace : MonoBehaviour {
 	private void Awake () {
 	    // The instance takes the placeholder's pose, name and parent so it stands exactly where
 	    // the placeholder did.
-	    var instance = (GameObject) (Instantiate(prefab, transform.position, transform.rotation) as GameObject);
+	    var instance = Instantiate(prefab, transform.position, transform.rotation) as GameObject;
 	    instance.name = name;
 	    instance.transform.parent = transform.parent;
 	    // The list entry is swapped before the placeholder is destroyed, so storyNodes keeps

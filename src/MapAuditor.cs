@@ -123,39 +123,39 @@ public class MapAuditor : MonoBehaviour {
             // Yielding once per file spreads a large folder over several frames.
             yield return new WaitForEndOfFrame();
         }
-        var dump1 = "Bad Maps:\n";
-        var dump2 = "Bad Guids By Map\n";
-        var dump3 = "Bad Squares By GUID";
-        foreach (var maps in badMaps)
+        var badMapsReport = "Bad Maps:\n";
+        var badGuidsReport = "Bad Guids By Map\n";
+        var badSquaresReport = "Bad Squares By GUID";
+        foreach (var map in badMaps)
         {
-            dump1 += maps + "\n";
+            badMapsReport += map + "\n";
         }
-        foreach (var maps in badGuidsByMap.Keys)
+        foreach (var map in badGuidsByMap.Keys)
         {
-            dump2 += maps + "\n";
-            foreach (var guid in badGuidsByMap[maps])
+            badGuidsReport += map + "\n";
+            foreach (var guid in badGuidsByMap[map])
             {
-                dump2 += guid + "\n";
+                badGuidsReport += guid + "\n";
             }
-            dump2 += "\n";
+            badGuidsReport += "\n";
         }
-        foreach (var maps in badSquaresByGuid.Keys)
+        foreach (var map in badSquaresByGuid.Keys)
         {
-            dump3 += maps + "\n";
-            foreach (var guid in badSquaresByGuid[maps].Keys)
+            badSquaresReport += map + "\n";
+            foreach (var guid in badSquaresByGuid[map].Keys)
             {
-                dump3 += guid + "\n";
-                foreach (var pos in badSquaresByGuid[maps][guid])
+                badSquaresReport += guid + "\n";
+                foreach (var pos in badSquaresByGuid[map][guid])
                 {
-                    dump3 += pos + "\n";
+                    badSquaresReport += pos + "\n";
                 }
-                dump3 += "\n";
+                badSquaresReport += "\n";
             }
-            dump3 += "\n";
+            badSquaresReport += "\n";
         }
-        Debug.Log(dump1);
-        Debug.Log(dump2);
-        Debug.Log(dump3);
+        Debug.Log(badMapsReport);
+        Debug.Log(badGuidsReport);
+        Debug.Log(badSquaresReport);
         // running is cleared only here, after all three reports are logged.
         running = false;
     }
@@ -165,9 +165,9 @@ public class MapAuditor : MonoBehaviour {
         var psi = new PathSizeInfo();
         psi.size = data.size;
         // The grid is 64 by 128, so every buffer square and area position must fall inside it.
-        for (var i = 0; i < 64; ++i)
+        for (var i = 0; i < PathSizeInfo.WIDTH; ++i)
         {
-            for (var j = 0; j < 128; ++j)
+            for (var j = 0; j < PathSizeInfo.HEIGHT; ++j)
             {
                 psi.walkableAreasByPosition[i, j] = -2; //-2 is out of bounds, -1 is in bounds but not traversable
             }

@@ -112,7 +112,7 @@ public class ProgressBar : BuildingTag
             // This must be assigned before the next line, which reads currentState through
             // ourSpeedUpSeconds.
             this.currentState = state;
-            this.adSpeedUpTextField.SetLocalizationKey("-{0}", new object[]{ GameDataManager.Instance.ConvertTimeToString(TimeSpan.FromSeconds((double)this.ourSpeedUpSeconds)).TrimStart(new char[0]) });
+            this.adSpeedUpTextField.SetLocalizationKey("-{0}", GameDataManager.Instance.ConvertTimeToString(TimeSpan.FromSeconds(this.ourSpeedUpSeconds)).TrimStart());
         }
     }
 
@@ -200,7 +200,7 @@ public class ProgressBar : BuildingTag
 					{
 						// The amount is computed again when the reward arrives, from the time
 						// remaining then.
-						building.AdjustBuildTime(TimeSpan.FromSeconds((double)this.ourSpeedUpSeconds));
+						building.AdjustBuildTime(TimeSpan.FromSeconds(this.ourSpeedUpSeconds));
                         onAdFinishAndRewardEvent();
 					}, null);
 					break;
@@ -209,7 +209,7 @@ public class ProgressBar : BuildingTag
 				{
 					SuperSonicAdsManager.Instance.RunAd(localAdType, this.currentState.objectGUID, delegate
 					{
-						PlayerStateManager.Instance.ReduceResearchTime(TimeSpan.FromSeconds((double)this.ourSpeedUpSeconds));
+						PlayerStateManager.Instance.ReduceResearchTime(TimeSpan.FromSeconds(this.ourSpeedUpSeconds));
                         onAdFinishAndRewardEvent();
 					}, null);
 					break;

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 public class PromoBuilding : BaseBuilding
 {
@@ -6,7 +5,7 @@ public class PromoBuilding : BaseBuilding
     {
         base.StartConstruct();
         // The stored code is cleared only on success. After a failure it stays stored.
-        ServerInterface.Instance.RedeemPromoCode(PlayerPrefs.GetString("ValidatedPromoCode"), new Action(this.OnPromoCodeRedeemed), new Action<string>(this.OnPromoCodeRedeemFail));
+        ServerInterface.Instance.RedeemPromoCode(PlayerPrefs.GetString("ValidatedPromoCode"), OnPromoCodeRedeemed, OnPromoCodeRedeemFail);
     }
 
     public override void CancelBuilding()

@@ -154,13 +154,13 @@ public class TouchTracker : MonoBehaviour
         // Process every current touch
         for (int i = 0; i < Input.touchCount; ++i)
         {
-            Touch toSort = Input.GetTouch(i);
-            int fingerId = toSort.fingerId;
-            Vector2 screenPosition = toSort.position;
+            Touch touch = Input.GetTouch(i);
+            int fingerId = touch.fingerId;
+            Vector2 screenPosition = touch.position;
             // Ended and Canceled stop tracking; Moved and Stationary are handled as an ongoing
             // touch.
-            bool phaseBegan = toSort.phase == TouchPhase.Began;
-            bool phaseEnded = toSort.phase == TouchPhase.Ended || toSort.phase == TouchPhase.Canceled;
+            bool phaseBegan = touch.phase == TouchPhase.Began;
+            bool phaseEnded = touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled;
 
             ProcessFinger(fingerId, screenPosition, phaseBegan, phaseEnded);
         }
@@ -252,11 +252,11 @@ public class TouchTracker : MonoBehaviour
                         // A touch becomes tracked only if it began on a non-blocking hit, and the
                         // mask as left by the Start handlers is stored. A new touch that hits a
                         // blocking layer or nothing gets no event and is not tracked.
-                        LayerMask tmp = fingerMask;
-                        OnTouchStarted(dataToSend, ref tmp);
+                        LayerMask tempMask = fingerMask;
+                        OnTouchStarted(dataToSend, ref tempMask);
                         
                         trackedFingers.Add(fingerId);
-                        fingerBlockingMasks.Add(tmp);
+                        fingerBlockingMasks.Add(tempMask);
                     }
                 }
                 
